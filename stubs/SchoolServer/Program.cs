@@ -2,6 +2,7 @@
 // school in school.json (wire protocol: notes/CONTRACT.md). It is not the school's real server.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -136,13 +137,18 @@ namespace SchoolServer
             string school = (string)data["SchoolIdentifier"];
             string storeFile = Path.Combine(dataDir, "store", school + ".json");
             JObject store = File.Exists(storeFile) ? Load(storeFile) : new JObject();
+            // The store's clock: every answer's SystemDate is later than the one before, so a row stamped
+            // now is later than any lastSync handed out earlier.
+            string now = Now();
+            if (store["clock"] != null && string.CompareOrdinal(now, (string)store["clock"]) <= 0)
+                now = DateTime.ParseExact((string)store["clock"], TimeFormat, CultureInfo.InvariantCulture).AddSeconds(1).ToString(TimeFormat, CultureInfo.InvariantCulture);
             User user = string.Equals(Get(form, "school"), school, StringComparison.OrdinalIgnoreCase)
                 ? FindUser(data, store, (string)content["userKey"], (string)content["passwordHash"]) : null;
 
             if (user != null && action == "SYNC")
             {
                 status = "OK";
-                Sync(data, store, user, content, rows);
+                Sync(data, store, user, content, rows, now);
             }
             else if (user != null && user.IsTeacher != (action == "LOGINCHECK"))
             {
@@ -166,6 +172,7 @@ namespace SchoolServer
                 var sent = new JObject();
                 foreach (JObject row in RowsFor(data, store, user))
                 {
+                    Stamp(store, row, now);
                     row["ACTION"] = "A";
                     sent[Key(row)] = row["ID"];
                     rows.Add(row);
@@ -174,11 +181,12 @@ namespace SchoolServer
             }
             if (user != null)
             {
+                store["clock"] = now;
                 Directory.CreateDirectory(Path.GetDirectoryName(storeFile));
                 File.WriteAllText(storeFile, store.ToString(Formatting.Indented));
             }
             if (status == "OK")
-                rows.Add(new JObject { ["ObjectName"] = "SystemDate", ["SystemDate"] = Now() });
+                rows.Add(new JObject { ["ObjectName"] = "SystemDate", ["SystemDate"] = now });
             return new JObject { ["Status"] = status, ["Rows"] = rows };
         }
 
@@ -264,9 +272,8 @@ namespace SchoolServer
             return result;
         }
 
-        static void Sync(JObject data, JObject store, User user, JObject content, JArray rows)
+        static void Sync(JObject data, JObject store, User user, JObject content, JArray rows, string now)
         {
-            string now = Now();
             // Up: keep each received row in the store (a "D" row marks it deleted) and confirm it.
             if (content["tables"] is JObject tables)
                 foreach (var table in tables.Properties())
@@ -295,7 +302,6 @@ namespace SchoolServer
             // lastSync are updates, rows this user never got are inserts, rows gone are deletes.
             // A user unknown to this store but with a lastSync already holds the school's rows.
             string lastSync = (string)content["lastSync"] ?? "";
-            JObject stamps = Store(store, "stamps");
             JObject sent = Store(store, "sent")[user.Key] as JObject;
             bool holdsAll = sent == null && lastSync != "";
             sent = sent ?? new JObject();
@@ -303,12 +309,9 @@ namespace SchoolServer
             foreach (JObject row in RowsFor(data, store, user))
             {
                 string key = Key(row);
-                string hash = Hash(row.ToString(Formatting.None));
-                if ((string)stamps[key]?["Hash"] != hash)
-                    stamps[key] = new JObject { ["Hash"] = hash, ["Time"] = now };
                 keys.Add(key);
                 bool isNew = sent[key] == null && !holdsAll;
-                bool changed = string.CompareOrdinal((string)stamps[key]["Time"], lastSync) >= 0;
+                bool changed = string.CompareOrdinal(Stamp(store, row, now), lastSync) > 0;
                 sent[key] = row["ID"];
                 if (isNew)
                     row["ACTION"] = "A";
@@ -329,6 +332,16 @@ namespace SchoolServer
         }
 
         #region Helpers
+
+        // The time this row's content was first seen (its modification time).
+        static string Stamp(JObject store, JObject row, string now)
+        {
+            JObject stamps = Store(store, "stamps");
+            string key = Key(row), hash = Hash(row.ToString(Formatting.None));
+            if ((string)stamps[key]?["Hash"] != hash)
+                stamps[key] = new JObject { ["Hash"] = hash, ["Time"] = now };
+            return (string)stamps[key]["Time"];
+        }
 
         static JObject Copy(string objectName, JObject source)
         {
@@ -357,7 +370,9 @@ namespace SchoolServer
 
         static string Decode(string s) => Uri.UnescapeDataString(s.Replace('+', ' '));
 
-        static string Now() => DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+        const string TimeFormat = "yyyy-MM-dd HH:mm:ss";
+
+        static string Now() => DateTime.Now.ToString(TimeFormat, CultureInfo.InvariantCulture);
 
         // Same as the client's IDataManager.Hash: SHA-256 of the UTF-8 bytes, lowercase hex.
         static string Hash(string s)
