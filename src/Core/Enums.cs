@@ -252,7 +252,7 @@ namespace Lanvoza.Core
     }
     public enum SyncState
     {
-        New, OK, Required
+        New, OK, Required, NA
     }
     public enum TabBarItem
     {

@@ -139,5 +139,6 @@ namespace Lanvoza.Core
         string Item( string key );
         string ToCrLf( string text );
         string ToLf( string text );
+        [System.Runtime.CompilerServices.IndexerName("Text")] string this[ string key ] { get; }
     }
 }

@@ -466,7 +466,7 @@ namespace Lanvoza.Core
             int dayNo;
             LessonPlan lp;
             int daysInTimeTable = MessageBoard.CurrentTeacher.DaysInTimeTable;
-            int timeTableStartingDay =  MessageBoard.CurrentTeacher.TimetableStartingDay;
+            int timeTableStartingDay =  (int)MessageBoard.CurrentTeacher.TimetableStartingDay;
 
             dayNo = TimeTable.DayInCycle(forDate);
 
@@ -562,7 +562,7 @@ namespace Lanvoza.Core
             int dayNo;
             ListItem item;
             int daysInTimeTable = MessageBoard.CurrentTeacher.DaysInTimeTable;
-            int timeTableStartingDay = MessageBoard.CurrentTeacher.TimetableStartingDay;
+            int timeTableStartingDay = (int)MessageBoard.CurrentTeacher.TimetableStartingDay;
             int iPeriodNo;
 
             dayNo = TimeTable.DayInCycle(forDate);

@@ -1,0 +1,9 @@
+namespace Lanvoza.Core
+{
+    public class GroupAppointments : GroupOf<Appointment>
+    {
+        public GroupAppointments(string key) : base(key)
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Lanvoza.Core
+{
+    public class GroupStudents : GroupOf<Student>
+    {
+        public GroupStudents(string key) : base(key)
+        {
+        }
+    }
+}
