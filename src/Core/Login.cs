@@ -34,7 +34,7 @@ namespace Lanvoza.Core
             }
         }
 
-        private void OpenDatabase(Settings settings)
+        public void OpenDatabase(Settings settings)
         {
             MessageBoard.FileManager.SetUserFolder(settings.LastSchoolIdentifier, settings.LastUserID);
             string filename = String.Format("{0}{1}_{2}.db", MessageBoard.FileManager.UserPath(),settings.LastSchoolIdentifier , settings.LastUserID.ToString());
@@ -42,6 +42,9 @@ namespace Lanvoza.Core
             Schema.OpenDatabase(MessageBoard.DataManager, MessageBoard.FileManager, filename);
             MessageBoard.DownloadDataManager.OpenDatabase(filename);
             MessageBoard.CurrentTeacher = new Staff();
+            MessageBoard.CurrentTeacher.LoadData(settings.LastUserID);
+            MessageBoard.School = new School();
+            MessageBoard.School.LoadData();
 
         }
 

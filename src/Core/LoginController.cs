@@ -137,6 +137,7 @@ namespace Lanvoza.Core
                 settings.SaveData();
                 MessageBoard.Settings = settings;
                 MessageBoard.CurrentUser = user;
+                new Login().OpenDatabase(settings);
                 result = LoginMode.Local;
             }
             return result;

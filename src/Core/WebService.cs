@@ -64,12 +64,9 @@ namespace Lanvoza.Core
                 {
                     foreach (JObject row in rows)
                     {
-                        string objectName = (string)row["ObjectName"];
-                        IImportData importer = ObjectFactory.CreateImportObjectFromString(objectName);
-                        importer.Import(row);
-                        flags |= importer.ImpactedFlags;
+                        flags |= ImportRow(row);
                         if (progress != null)
-                            progress.Report(objectName);
+                            progress.Report((string)row["ObjectName"]);
                     }
                 }
                 return flags;
@@ -79,6 +76,16 @@ namespace Lanvoza.Core
                 MessageBoard.Trace(string.Format("WebService: {0}", ex.Message));
                 return SyncFlags.Failed;
             }
+        }
+
+        /// <summary>
+        /// Hands one row of an answer to the class its ObjectName names; returns its flags.
+        /// </summary>
+        public static SyncFlags ImportRow(JObject row)
+        {
+            IImportData importer = ObjectFactory.CreateImportObjectFromString((string)row["ObjectName"]);
+            importer.Import(row);
+            return importer.ImpactedFlags;
         }
 
         /// <summary>
