@@ -589,13 +589,13 @@ namespace Lanvoza.Core
                     iClassID = statement.ColumnInt(0);
                     s = statement.ColumnString(1);
                     iStarting = statement.ColumnInt(2);
-                    iPeriodNo = statement.ColumnInt(4);
 
                     if (iClassID != lastClassID)
                     {
                         item = new ListItem();
                         item.ID = iClassID;
                         item.Text = string.Format("{0} ({1})", s, iStarting.formatTime(true));
+                        item.Value = iStarting;
 
                         items.Add(item);
 

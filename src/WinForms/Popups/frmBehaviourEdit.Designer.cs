@@ -38,6 +38,7 @@ namespace Lanvoza.WinForms.Popups
             // 
             // pnl
             // 
+            this.pnl.Size = new Size(500, 401);
             this.pnl.Controls.Add(this.pnlIcons);
             this.pnl.Controls.Add(this.lblIcon);
             this.pnl.Controls.Add(this.lstComments);

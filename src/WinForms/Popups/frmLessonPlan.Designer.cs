@@ -40,6 +40,7 @@ namespace Lanvoza.WinForms.Popups
             // 
             // pnl
             // 
+            this.pnl.Size = new Size(700, 401);
             this.pnl.Controls.Add(this.txtHomework);
             this.pnl.Controls.Add(this.txtHomeworkTitle);
             this.pnl.Controls.Add(this.txtPlan);

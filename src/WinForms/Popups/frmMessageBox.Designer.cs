@@ -64,7 +64,7 @@ namespace Lanvoza.WinForms.Popups
             this.MinimizeBox = false;
             this.Name = "frmMessageBox";
             this.ShowInTaskbar = false;
-            this.StartPosition = FormStartPosition.CenterParent;
+            this.StartPosition = FormStartPosition.CenterScreen;
             this.ResumeLayout(false);
         }
     }

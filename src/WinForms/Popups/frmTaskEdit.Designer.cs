@@ -42,6 +42,7 @@ namespace Lanvoza.WinForms.Popups
             // 
             // pnl
             // 
+            this.pnl.Size = new Size(700, 351);
             this.pnl.Controls.Add(this.txtDescription);
             this.pnl.Controls.Add(this.txtTask);
             this.pnl.Controls.Add(this.dtpDue);
