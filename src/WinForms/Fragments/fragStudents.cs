@@ -45,6 +45,9 @@ namespace Lanvoza.WinForms.Fragments
 		/// itself.
 		/// </summary>
 		private bool _isSubSwitching;
+		private miSwitchButton[] _sections;
+		private int _activeSection;
+		private bool _isSwitching;
 		private miSwitchButton[] _subSections;
 		private miSwitchButton[] _filterButtons;
 		private List<GroupStudents> _listClasses;
