@@ -62,7 +62,7 @@ namespace Lanvoza.WinForms.Controls
 
         public override string Text
         {
-            get { return _text; }
+            get { return _text ?? ""; }
             set
             {
                 _text = value;

@@ -145,14 +145,11 @@ namespace Lanvoza.WinForms.Controls
                 return;
             _isLayingOut = true;
             SuspendLayout();
-            // A second pass follows when the scroll bar came or went and changed the width.
-            for (int pass = 0; pass < 2; pass++)
-            {
-                int width = ClientSize.Width;
-                LayOut(width);
-                if (ClientSize.Width == width)
-                    break;
-            }
+            // The cells fill the width inside the border, less the scroll bar when they overflow.
+            int border = (BorderStyle == BorderStyle.None) ? 0 : (BorderStyle == BorderStyle.FixedSingle) ? 2 : 4;
+            int width = Width - border;
+            if (LayOut(width) > Height - border)
+                LayOut(width - SystemInformation.VerticalScrollBarWidth);
             ResumeLayout();
             _isLayingOut = false;
         }
@@ -178,7 +175,10 @@ namespace Lanvoza.WinForms.Controls
         #endregion
 
         #region private methods
-        private void LayOut(int width)
+        /// <summary>
+        /// Places every cell at the given width and returns the height of them all.
+        /// </summary>
+        private int LayOut(int width)
         {
             Point scroll = AutoScrollPosition;
             int y = 0;
@@ -200,6 +200,7 @@ namespace Lanvoza.WinForms.Controls
                 }
             }
             AutoScrollMinSize = new Size(0, y);
+            return y;
         }
 
         private int Place(cellBase cell, int y, int width, Point scroll)
@@ -246,9 +247,9 @@ namespace Lanvoza.WinForms.Controls
             ItemClicked?.Invoke(cell.Section, cell.Row);
         }
 
-        protected override void OnClientSizeChanged(System.EventArgs e)
+        protected override void OnSizeChanged(System.EventArgs e)
         {
-            base.OnClientSizeChanged(e);
+            base.OnSizeChanged(e);
             if (_sections.Count > 0)
                 ConfigureForDisplay();
         }
