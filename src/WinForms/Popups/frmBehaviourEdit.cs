@@ -97,17 +97,6 @@ namespace Lanvoza.WinForms.Popups
             pnlIcons.Controls.Add(opt);
         }
 
-        protected override void btnCancel_Click(object sender, EventArgs e)
-        {
-            Close();
-        }
-
-        protected override void btnDone_Click(object sender, EventArgs e)
-        {
-            DialogResult = DialogResult.OK;
-            Close();
-        }
-
         private void icon_CheckedChanged(object sender, EventArgs e)
         {
             var opt = (RadioButton)sender;

@@ -42,6 +42,7 @@ namespace Lanvoza.WinForms.Popups
         private void Localize()
         {
             lblClass.Text = Localized.Item("Biz.Class");
+            datClass.Placeholder = Localized.Item("Select");
 
             txtPlan.Placeholder = MessageBoard.School.LessonPlanTerminology;
             txtHomeworkTitle.Placeholder = Localized.Item("Title");
@@ -68,16 +69,8 @@ namespace Lanvoza.WinForms.Popups
 
         private void ShowClass()
         {
-            if (LessonPlan.ClassID > 0)
-            {
-                datClass.Text = LessonPlan.DisplayText;
-                datClass.ForeColor = Color.Black;
-            }
-            else
-            {
-                datClass.Text = Localized.Item("Select");
-                datClass.ForeColor = Color.Gray;
-            }
+            // no class shows the placeholder
+            datClass.Text = (LessonPlan.ClassID > 0) ? LessonPlan.DisplayText : null;
             datClass.IsValid = LessonPlan.IsValid(DataItem.LessonPlan_ClassID);
         }
 
@@ -87,20 +80,12 @@ namespace Lanvoza.WinForms.Popups
             Close();
         }
 
-        protected override void btnDone_Click(object sender, EventArgs e)
-        {
-            DialogResult = DialogResult.OK;
-            Close();
-        }
-
         /// <summary>
-        /// Pick the class (and its start time) of a plan being added
+        /// Pick the class (and its start time) of a plan being added (datClass is read-only
+        /// otherwise)
         /// </summary>
         private void datClass_Click(object sender, EventArgs e)
         {
-            if (!IsAdding)
-                return;
-
             var p = new frmListPicker();
             p.Location = datClass.Parent.PointToScreen(new Point(datClass.Left, datClass.Bottom));
             p.Items = LessonPlan.listOfOutstandingLessonPlans(LessonPlan.ForDate);

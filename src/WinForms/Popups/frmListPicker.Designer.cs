@@ -35,16 +35,10 @@ namespace Lanvoza.WinForms.Popups
             // frmListPicker
             // 
             this.AutoScaleDimensions = new SizeF(9F, 21F);
-            this.AutoScaleMode = AutoScaleMode.Font;
             this.ClientSize = new Size(200, 320);
             this.Controls.Add(this.pnl);
-            this.Font = new Font("Segoe UI", 12F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
             this.FormBorderStyle = FormBorderStyle.FixedToolWindow;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
             this.Name = "frmListPicker";
-            this.ShowInTaskbar = false;
-            this.StartPosition = FormStartPosition.Manual;
             this.Load += new System.EventHandler(this.frm_Load);
             this.ResumeLayout(false);
         }

@@ -10,7 +10,7 @@ namespace Lanvoza.WinForms.Popups
     /// A small list of choices, one button a row. Picking a row closes the picker with NewItem
     /// set; closing it otherwise leaves HasNewItem false.
     /// </summary>
-    public partial class frmListPicker : Form
+    public partial class frmListPicker : frmBasePopup
     {
         private const int ROW_HEIGHT = 32;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.Windows.Forms;
 using Lanvoza.Core;
 using Lanvoza.WinForms.Controls;
@@ -45,6 +44,7 @@ namespace Lanvoza.WinForms.Popups
         {
             lblClass.Text = Localized.Item("Biz.Class");
             lblDue.Text = Localized.Item("Due");
+            datClass.Placeholder = Localized.Item("Recipient");
 
             txtTask.Placeholder = Localized.Item("Title");
             txtDescription.Placeholder = Localized.Item("Description");
@@ -67,28 +67,9 @@ namespace Lanvoza.WinForms.Popups
 
         private void ShowClass()
         {
-            if (Entry.ClassID > 0)
-            {
-                datClass.Text = Entry.ClassList;
-                datClass.ForeColor = Color.Black;
-            }
-            else
-            {
-                datClass.Text = Localized.Item("Recipient");
-                datClass.ForeColor = Color.Gray;
-            }
+            // no class shows the placeholder
+            datClass.Text = (Entry.ClassID > 0) ? Entry.ClassList : null;
             datClass.IsValid = Entry.IsValid(DataItem.Task_Subject) && Entry.IsValid(DataItem.Task_ForStudents);
-        }
-
-        protected override void btnCancel_Click(object sender, EventArgs e)
-        {
-            Close();
-        }
-
-        protected override void btnDone_Click(object sender, EventArgs e)
-        {
-            DialogResult = DialogResult.OK;
-            Close();
         }
 
         /// <summary>
