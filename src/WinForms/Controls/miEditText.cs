@@ -82,7 +82,7 @@ namespace Lanvoza.WinForms.Controls
             set
             {
                 _txt.Multiline = value;
-                _txt.ScrollBars = value ? ScrollBars.Vertical : ScrollBars.None;
+                ShowScrollBar();
             }
         }
 
@@ -136,9 +136,27 @@ namespace Lanvoza.WinForms.Controls
             _hint.Visible = (_txt.TextLength == 0) && !string.IsNullOrEmpty(_hint.Text);
         }
 
+        /// <summary>
+        /// A multiline box shows its scroll bar only while the text is taller than the box.
+        /// </summary>
+        private void ShowScrollBar()
+        {
+            bool isTall = _txt.Multiline && TextRenderer.MeasureText(_txt.Text, _txt.Font, new Size(Math.Max(_txt.ClientSize.Width, 1), 0), TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl).Height > _txt.ClientSize.Height;
+            ScrollBars bars = isTall ? ScrollBars.Vertical : ScrollBars.None;
+            if (_txt.ScrollBars != bars)
+                _txt.ScrollBars = bars;
+        }
+
+        protected override void OnSizeChanged(EventArgs e)
+        {
+            base.OnSizeChanged(e);
+            ShowScrollBar();
+        }
+
         private void txt_TextChanged(object sender, EventArgs e)
         {
             ShowHint();
+            ShowScrollBar();
             OnTextChanged(e);
             MiTextChanged?.Invoke(this, e);
         }

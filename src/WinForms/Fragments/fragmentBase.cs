@@ -40,6 +40,16 @@ namespace Lanvoza.WinForms.Fragments
             return point;
         }
 
+        /// <summary>
+        /// Keeps the designer's pixel layout: under Mono a stand-in for Segoe UI has other metrics,
+        /// and autoscaling to them would stretch the screen past its host.
+        /// </summary>
+        protected override void ScaleControl(SizeF factor, BoundsSpecified specified)
+        {
+        }
+
+        protected override bool ScaleChildren { get { return false; } }
+
         private void InitializeComponent()
         {
             SuspendLayout();

@@ -56,6 +56,16 @@ namespace Lanvoza.WinForms.Popups
             Close();
         }
 
+        /// <summary>
+        /// Keeps the designer's pixel layout: under Mono a stand-in for Segoe UI has other metrics,
+        /// and autoscaling to them would stretch the screen past its host.
+        /// </summary>
+        protected override void ScaleControl(SizeF factor, BoundsSpecified specified)
+        {
+        }
+
+        protected override bool ScaleChildren { get { return false; } }
+
         private void InitializeComponent()
         {
             pnlNavBar = new Panel();
