@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
@@ -61,6 +62,8 @@ namespace Lanvoza.WinForms.Controls
         public miList()
         {
             AutoScroll = true;
+            // A clicked list takes the focus, so that the mouse wheel scrolls it.
+            SetStyle(ControlStyles.Selectable, true);
             DatasetType = typeof(List<ListItem>);
         }
 
@@ -230,6 +233,7 @@ namespace Lanvoza.WinForms.Controls
         /// </summary>
         internal void CellClicked(cellBase cell)
         {
+            Focus();
             cellHeader header = cell as cellHeader;
             if (header != null)
             {
@@ -245,6 +249,16 @@ namespace Lanvoza.WinForms.Controls
                 return;
             Select(cell);
             ItemClicked?.Invoke(cell.Section, cell.Row);
+        }
+
+        /// <summary>
+        /// Scrolls for a turn of the mouse wheel over a cell (where the system sends it there):
+        /// three rows of 44 pixels a notch.
+        /// </summary>
+        internal void Wheel(int delta)
+        {
+            int y = -AutoScrollPosition.Y - (delta / 120) * 132;
+            AutoScrollPosition = new Point(0, Math.Max(y, 0));
         }
 
         protected override void OnSizeChanged(System.EventArgs e)
