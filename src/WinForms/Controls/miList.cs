@@ -32,7 +32,7 @@ namespace Lanvoza.WinForms.Controls
         public Color CellHighlightColor { get; set; }
         public Color HeaderHighlightColor { get; set; }
         public Color SelectedColor { get; set; }
-        public System.Type DatasetType { get; set; }
+        public Type DatasetType { get; set; }
         /// <summary>
         /// A header shows the number of rows of its section.
         /// </summary>
@@ -52,7 +52,7 @@ namespace Lanvoza.WinForms.Controls
             set
             {
                 if (value < 0)
-                    Select(null);
+                    MarkSelected(null);
                 else
                     SelectCell(0, value);
             }
@@ -120,7 +120,7 @@ namespace Lanvoza.WinForms.Controls
 
         public void SelectCell(int section, int row)
         {
-            Select(Cell(section, row));
+            MarkSelected(Cell(section, row));
         }
 
         /// <summary>
@@ -179,30 +179,37 @@ namespace Lanvoza.WinForms.Controls
 
         #region private methods
         /// <summary>
-        /// Places every cell at the given width and returns the height of them all.
+        /// Places every cell at the given width and returns the height of them all. A list that
+        /// got shorter may have moved its scroll position: then the cells are placed again.
         /// </summary>
         private int LayOut(int width)
         {
-            Point scroll = AutoScrollPosition;
             int y = 0;
-            for (int s = 0; s < _sections.Count; s++)
+            for (int pass = 0; pass < 2; pass++)
             {
-                cellHeader header = _headers[s];
-                bool isOpen = true;
-                if (header != null)
+                Point scroll = AutoScrollPosition;
+                y = 0;
+                for (int s = 0; s < _sections.Count; s++)
                 {
-                    y += Place(header, y, width, scroll);
-                    isOpen = header.IsExpanded || !AllowSectionCollapsing;
+                    cellHeader header = _headers[s];
+                    bool isOpen = true;
+                    if (header != null)
+                    {
+                        y += Place(header, y, width, scroll);
+                        isOpen = header.IsExpanded || !AllowSectionCollapsing;
+                    }
+                    foreach (cellBase cell in _sections[s])
+                    {
+                        if (isOpen)
+                            y += Place(cell, y, width, scroll);
+                        else
+                            cell.Visible = false;
+                    }
                 }
-                foreach (cellBase cell in _sections[s])
-                {
-                    if (isOpen)
-                        y += Place(cell, y, width, scroll);
-                    else
-                        cell.Visible = false;
-                }
+                AutoScrollMinSize = new Size(0, y);
+                if (AutoScrollPosition == scroll)
+                    break;
             }
-            AutoScrollMinSize = new Size(0, y);
             return y;
         }
 
@@ -214,7 +221,7 @@ namespace Lanvoza.WinForms.Controls
             return height;
         }
 
-        private void Select(cellBase cell)
+        private void MarkSelected(cellBase cell)
         {
             if (_selected != null && _selected != cell && !_selected.IsDisposed)
                 _selected.IsSelected = false;
@@ -247,7 +254,7 @@ namespace Lanvoza.WinForms.Controls
             }
             if (!cell.AllowsClick)
                 return;
-            Select(cell);
+            MarkSelected(cell);
             ItemClicked?.Invoke(cell.Section, cell.Row);
         }
 
@@ -261,7 +268,7 @@ namespace Lanvoza.WinForms.Controls
             AutoScrollPosition = new Point(0, Math.Max(y, 0));
         }
 
-        protected override void OnSizeChanged(System.EventArgs e)
+        protected override void OnSizeChanged(EventArgs e)
         {
             base.OnSizeChanged(e);
             if (_sections.Count > 0)
