@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
@@ -31,7 +32,7 @@ namespace Lanvoza.WinForms.Controls
         public Color CellHighlightColor { get; set; }
         public Color HeaderHighlightColor { get; set; }
         public Color SelectedColor { get; set; }
-        public System.Type DatasetType { get; set; }
+        public Type DatasetType { get; set; }
         /// <summary>
         /// A header shows the number of rows of its section.
         /// </summary>
@@ -51,7 +52,7 @@ namespace Lanvoza.WinForms.Controls
             set
             {
                 if (value < 0)
-                    Select(null);
+                    MarkSelected(null);
                 else
                     SelectCell(0, value);
             }
@@ -61,6 +62,8 @@ namespace Lanvoza.WinForms.Controls
         public miList()
         {
             AutoScroll = true;
+            // A clicked list takes the focus, so that the mouse wheel scrolls it.
+            SetStyle(ControlStyles.Selectable, true);
             DatasetType = typeof(List<ListItem>);
         }
 
@@ -117,7 +120,7 @@ namespace Lanvoza.WinForms.Controls
 
         public void SelectCell(int section, int row)
         {
-            Select(Cell(section, row));
+            MarkSelected(Cell(section, row));
         }
 
         /// <summary>
@@ -176,30 +179,37 @@ namespace Lanvoza.WinForms.Controls
 
         #region private methods
         /// <summary>
-        /// Places every cell at the given width and returns the height of them all.
+        /// Places every cell at the given width and returns the height of them all. A list that
+        /// got shorter may have moved its scroll position: then the cells are placed again.
         /// </summary>
         private int LayOut(int width)
         {
-            Point scroll = AutoScrollPosition;
             int y = 0;
-            for (int s = 0; s < _sections.Count; s++)
+            for (int pass = 0; pass < 2; pass++)
             {
-                cellHeader header = _headers[s];
-                bool isOpen = true;
-                if (header != null)
+                Point scroll = AutoScrollPosition;
+                y = 0;
+                for (int s = 0; s < _sections.Count; s++)
                 {
-                    y += Place(header, y, width, scroll);
-                    isOpen = header.IsExpanded || !AllowSectionCollapsing;
+                    cellHeader header = _headers[s];
+                    bool isOpen = true;
+                    if (header != null)
+                    {
+                        y += Place(header, y, width, scroll);
+                        isOpen = header.IsExpanded || !AllowSectionCollapsing;
+                    }
+                    foreach (cellBase cell in _sections[s])
+                    {
+                        if (isOpen)
+                            y += Place(cell, y, width, scroll);
+                        else
+                            cell.Visible = false;
+                    }
                 }
-                foreach (cellBase cell in _sections[s])
-                {
-                    if (isOpen)
-                        y += Place(cell, y, width, scroll);
-                    else
-                        cell.Visible = false;
-                }
+                AutoScrollMinSize = new Size(0, y);
+                if (AutoScrollPosition == scroll)
+                    break;
             }
-            AutoScrollMinSize = new Size(0, y);
             return y;
         }
 
@@ -211,7 +221,7 @@ namespace Lanvoza.WinForms.Controls
             return height;
         }
 
-        private void Select(cellBase cell)
+        private void MarkSelected(cellBase cell)
         {
             if (_selected != null && _selected != cell && !_selected.IsDisposed)
                 _selected.IsSelected = false;
@@ -230,6 +240,7 @@ namespace Lanvoza.WinForms.Controls
         /// </summary>
         internal void CellClicked(cellBase cell)
         {
+            Focus();
             cellHeader header = cell as cellHeader;
             if (header != null)
             {
@@ -243,11 +254,21 @@ namespace Lanvoza.WinForms.Controls
             }
             if (!cell.AllowsClick)
                 return;
-            Select(cell);
+            MarkSelected(cell);
             ItemClicked?.Invoke(cell.Section, cell.Row);
         }
 
-        protected override void OnSizeChanged(System.EventArgs e)
+        /// <summary>
+        /// Scrolls for a turn of the mouse wheel over a cell (where the system sends it there):
+        /// three rows of 44 pixels a notch.
+        /// </summary>
+        internal void Wheel(int delta)
+        {
+            int y = -AutoScrollPosition.Y - (delta / 120) * 132;
+            AutoScrollPosition = new Point(0, Math.Max(y, 0));
+        }
+
+        protected override void OnSizeChanged(EventArgs e)
         {
             base.OnSizeChanged(e);
             if (_sections.Count > 0)
