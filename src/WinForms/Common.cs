@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using Microsoft.Win32;
+using Lanvoza.WinForms.Controls;
 
 namespace Lanvoza.WinForms
 {
@@ -16,6 +17,21 @@ namespace Lanvoza.WinForms
         public static Bitmap TheResource(string name)
         {
             return (Bitmap)Properties.Resources.ResourceManager.GetObject(name);
+        }
+
+        /// <summary>
+        /// Of a group of switch buttons the chosen one stays checked and is disabled, so that a
+        /// second click cannot uncheck it; the others are unchecked (raising their CheckedChanged)
+        /// and enabled.
+        /// </summary>
+        public static void SwitchTo(miSwitchButton[] group, miSwitchButton chosen)
+        {
+            foreach (miSwitchButton chk in group)
+            {
+                if (chk != chosen)
+                    chk.Checked = false;
+                chk.Enabled = (chk != chosen);
+            }
         }
 
         /// <summary>

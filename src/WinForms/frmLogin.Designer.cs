@@ -144,8 +144,7 @@ namespace Lanvoza.WinForms
             // frmLogin
             // 
             this.AcceptButton = this.btnSignIn;
-            this.AutoScaleDimensions = new SizeF(9F, 21F);
-            this.AutoScaleMode = AutoScaleMode.Font;
+            this.AutoScaleMode = AutoScaleMode.None;
             this.BackColor = Color.WhiteSmoke;
             this.ClientSize = new Size(440, 300);
             this.Controls.Add(this.btnSignIn);

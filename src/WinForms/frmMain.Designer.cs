@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
+using Lanvoza.WinForms.Controls;
 
 namespace Lanvoza.WinForms
 {
@@ -8,11 +9,12 @@ namespace Lanvoza.WinForms
         private System.ComponentModel.IContainer components;
         private Panel pnlBar;
         private Panel pnlContent;
-        private RadioButton optDiary;
-        private RadioButton optStudents;
+        private miSwitchButton chkDiary;
+        private miSwitchButton chkStudents;
         private Button btnMessage;
         private Button btnInfo;
         private Button btnHelp;
+        private Timer tmrSync;
 
         protected override void Dispose(bool disposing)
         {
@@ -25,21 +27,23 @@ namespace Lanvoza.WinForms
 
         private void InitializeComponent()
         {
+            this.components = new System.ComponentModel.Container();
             this.pnlBar = new Panel();
             this.pnlContent = new Panel();
-            this.optDiary = new RadioButton();
-            this.optStudents = new RadioButton();
+            this.chkDiary = new miSwitchButton();
+            this.chkStudents = new miSwitchButton();
             this.btnMessage = new Button();
             this.btnInfo = new Button();
             this.btnHelp = new Button();
+            this.tmrSync = new Timer(this.components);
             this.pnlBar.SuspendLayout();
             this.SuspendLayout();
             // 
             // pnlBar
             // 
             this.pnlBar.BackColor = Color.FromArgb(0, 64, 128);
-            this.pnlBar.Controls.Add(this.optDiary);
-            this.pnlBar.Controls.Add(this.optStudents);
+            this.pnlBar.Controls.Add(this.chkDiary);
+            this.pnlBar.Controls.Add(this.chkStudents);
             this.pnlBar.Controls.Add(this.btnMessage);
             this.pnlBar.Controls.Add(this.btnInfo);
             this.pnlBar.Controls.Add(this.btnHelp);
@@ -48,37 +52,37 @@ namespace Lanvoza.WinForms
             this.pnlBar.Size = new Size(1024, 56);
             this.pnlBar.TabIndex = 0;
             // 
-            // optDiary
+            // chkDiary
             // 
-            this.optDiary.Appearance = Appearance.Button;
-            this.optDiary.BackColor = Color.LightGray;
-            this.optDiary.FlatAppearance.CheckedBackColor = Color.White;
-            this.optDiary.FlatStyle = FlatStyle.Flat;
-            this.optDiary.Location = new Point(10, 6);
-            this.optDiary.Name = "optDiary";
-            this.optDiary.Size = new Size(140, 44);
-            this.optDiary.TabIndex = 0;
-            this.optDiary.TabStop = false;
-            this.optDiary.Text = "Diary";
-            this.optDiary.TextAlign = ContentAlignment.MiddleCenter;
-            this.optDiary.UseVisualStyleBackColor = false;
-            this.optDiary.CheckedChanged += new System.EventHandler(this.opt_ScreenChanged);
+            this.chkDiary.Appearance = Appearance.Button;
+            this.chkDiary.BackColor = Color.LightGray;
+            this.chkDiary.FlatStyle = FlatStyle.Flat;
+            this.chkDiary.Index = 0;
+            this.chkDiary.Location = new Point(10, 6);
+            this.chkDiary.Name = "chkDiary";
+            this.chkDiary.Size = new Size(140, 44);
+            this.chkDiary.TabIndex = 0;
+            this.chkDiary.TabStop = false;
+            this.chkDiary.Text = "Diary";
+            this.chkDiary.TextAlign = ContentAlignment.MiddleCenter;
+            this.chkDiary.UseVisualStyleBackColor = false;
+            this.chkDiary.CheckedChanged += new System.EventHandler(this.chk_ScreenChanged);
             // 
-            // optStudents
+            // chkStudents
             // 
-            this.optStudents.Appearance = Appearance.Button;
-            this.optStudents.BackColor = Color.LightGray;
-            this.optStudents.FlatAppearance.CheckedBackColor = Color.White;
-            this.optStudents.FlatStyle = FlatStyle.Flat;
-            this.optStudents.Location = new Point(154, 6);
-            this.optStudents.Name = "optStudents";
-            this.optStudents.Size = new Size(140, 44);
-            this.optStudents.TabIndex = 1;
-            this.optStudents.TabStop = false;
-            this.optStudents.Text = "{Students}";
-            this.optStudents.TextAlign = ContentAlignment.MiddleCenter;
-            this.optStudents.UseVisualStyleBackColor = false;
-            this.optStudents.CheckedChanged += new System.EventHandler(this.opt_ScreenChanged);
+            this.chkStudents.Appearance = Appearance.Button;
+            this.chkStudents.BackColor = Color.LightGray;
+            this.chkStudents.FlatStyle = FlatStyle.Flat;
+            this.chkStudents.Index = 1;
+            this.chkStudents.Location = new Point(154, 6);
+            this.chkStudents.Name = "chkStudents";
+            this.chkStudents.Size = new Size(140, 44);
+            this.chkStudents.TabIndex = 1;
+            this.chkStudents.TabStop = false;
+            this.chkStudents.Text = "{Students}";
+            this.chkStudents.TextAlign = ContentAlignment.MiddleCenter;
+            this.chkStudents.UseVisualStyleBackColor = false;
+            this.chkStudents.CheckedChanged += new System.EventHandler(this.chk_ScreenChanged);
             // 
             // btnMessage
             // 
@@ -128,10 +132,14 @@ namespace Lanvoza.WinForms
             this.pnlContent.Name = "pnlContent";
             this.pnlContent.TabIndex = 1;
             // 
+            // tmrSync
+            // 
+            this.tmrSync.Interval = 300000;
+            this.tmrSync.Tick += new System.EventHandler(this.tmrSync_Tick);
+            // 
             // frmMain
             // 
-            this.AutoScaleDimensions = new SizeF(9F, 21F);
-            this.AutoScaleMode = AutoScaleMode.Font;
+            this.AutoScaleMode = AutoScaleMode.None;
             this.ClientSize = new Size(1024, 704);
             this.Controls.Add(this.pnlContent);
             this.Controls.Add(this.pnlBar);

@@ -4,7 +4,9 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
+using Newtonsoft.Json;
 using Lanvoza.Core;
+using Lanvoza.WinForms.Controls;
 using Lanvoza.WinForms.Fragments;
 using Lanvoza.WinForms.Popups;
 
@@ -19,6 +21,8 @@ namespace Lanvoza.WinForms
         private List<Control> _views;
         private fragDiary _diary;
         private fragStudents _students;
+        private fragmentMaster[] _screens;
+        private miSwitchButton[] _buttons;
         private fragmentMaster _activeScreen;
 
         /// <summary>
@@ -39,26 +43,62 @@ namespace Lanvoza.WinForms
 
             _diary = new fragDiary(_views);
             _students = new fragStudents(_views);
-            pnlContent.Controls.Add(_diary.pnl);
-            pnlContent.Controls.Add(_students.pnl);
+            // each button's Index is its screen's
+            _screens = new fragmentMaster[2] { _diary, _students };
+            _buttons = new miSwitchButton[2] { chkDiary, chkStudents };
+            foreach (fragmentMaster screen in _screens)
+                pnlContent.Controls.Add(screen.pnl);
 
             Localize();
         }
 
         private void frm_Load(object sender, EventArgs e)
         {
-            // Checking the button runs opt_ScreenChanged, which shows the Diary screen.
-            optDiary.Checked = true;
+            // Checking the button runs chk_ScreenChanged, which shows the Diary screen.
+            chkDiary.Checked = true;
+
+            PerformSyncData();
+            tmrSync.Start();
         }
 
         private void Localize()
         {
             Text = String.Format("Lanvoza - {0}", MessageBoard.CurrentTeacher.FullName);
-            optStudents.Text = Localized.Item("Students");
+            chkStudents.Text = Localized.Item("Students");
             btnMessage.Text = Localized.Item("Message");
         }
 
         #region sync
+
+        /// <summary>
+        /// The exporters, by the table their rows go up as. Student is left out until its
+        /// AllDataForUpload stops selecting InSync, which tblStudent lacks.
+        /// </summary>
+        private static readonly KeyValuePair<string, Func<List<IExportData>>>[] Exporters =
+        {
+            Exporter("tblStaff", Staff.AllDataForUpload),
+            Exporter("tblStudentNotes", StudentNotes.AllDataForUpload),
+            Exporter("tblLessonPlan", LessonPlan.AllDataForUpload),
+            Exporter("tblHomework", Homework.AllDataForUpload),
+            Exporter("tblAssignment", Assignment.AllDataForUpload),
+            Exporter("tblAppointment", Appointment.AllDataForUpload),
+            Exporter("tblNotebook", Notebook.AllDataForUpload),
+            Exporter("tblCalendarType", CalendarType.AllDataForUpload),
+            Exporter("tblBehaviour", Behaviour.AllDataForUpload),
+            Exporter("tblBehaviourComments", BehaviourComments.AllDataForUpload),
+            Exporter("tblAnnouncement", Announcement.AllDataForUpload),
+            Exporter("tblNote", Note.AllDataForUpload),
+            Exporter("tblRollAttendance", RollAttendance.AllDataForUpload),
+            Exporter("tblRollAttendee", RollAttendee.AllDataForUpload)
+        };
+
+        private static KeyValuePair<string, Func<List<IExportData>>> Exporter(string tableName, Func<List<IExportData>> allDataForUpload)
+        {
+            return new KeyValuePair<string, Func<List<IExportData>>>(tableName, allDataForUpload);
+        }
+
+        private bool _isSyncing;
+        private bool _isSyncPending;
 
         public void PerformSyncData()
         {
@@ -66,11 +106,64 @@ namespace Lanvoza.WinForms
         }
 
         /// <summary>
-        /// Runs the sync with the school's server; refreshViews hands its flags to the screens,
-        /// for callers that do not redraw themselves. (The sync engine is issue 5.)
+        /// Sends the rows not yet in sync (action SYNC) and imports the answer: a results row marks
+        /// each sent row synced, the school's rows changed since the last sync come down.
+        /// refreshViews hands the answer's flags to the screens, for callers that do not redraw
+        /// themselves. A call during a sync runs once that sync is over.
         /// </summary>
-        public void PerformSyncData(bool refreshViews)
+        public async void PerformSyncData(bool refreshViews)
         {
+            if (_isSyncing)
+            {
+                _isSyncPending = true;
+                return;
+            }
+            _isSyncing = true;
+
+            var tables = new Dictionary<string, List<Dictionary<string, object>>>();
+            foreach (KeyValuePair<string, Func<List<IExportData>>> exporter in Exporters)
+            {
+                var rows = new List<Dictionary<string, object>>();
+                foreach (IExportData item in exporter.Value())
+                    rows.Add(item.JSONRow());
+                if (rows.Count > 0)
+                    tables.Add(exporter.Key, rows);
+            }
+
+            UserLogin user = MessageBoard.CurrentUser;
+            var content = new Dictionary<string, object>(4)
+            {
+                { "userKey", user.UserKey },
+                { "passwordHash", user.Password },
+                { "lastSync", user.LastSyncDate.IsSomething() ? user.LastSyncDate.formatAnsiDateTime() : "" },
+                { "tables", tables }
+            };
+            var parameters = new List<KeyValuePair<string, string>>(2)
+            {
+                new KeyValuePair<string, string>("action", "SYNC"),
+                new KeyValuePair<string, string>("content", JsonConvert.SerializeObject(content))
+            };
+
+            // the rows are imported off the UI thread; the screens are refreshed back on it
+            SyncFlags flags = await new WebService(MessageBoard.Settings.LastSchoolIdentifier).Execute(parameters, null, true);
+            if (refreshViews && flags != SyncFlags.Failed && flags != SyncFlags.WrongUserType)
+                RefreshViews(flags);
+
+            _isSyncing = false;
+            if (_isSyncPending)
+            {
+                _isSyncPending = false;
+                PerformSyncData(refreshViews);
+            }
+        }
+
+        /// <summary>
+        /// The sync in the background, held off while a dialog is open.
+        /// </summary>
+        private void tmrSync_Tick(object sender, EventArgs e)
+        {
+            if (SyncingActive)
+                PerformSyncData();
         }
 
         private void RefreshViews(SyncFlags flags)
@@ -83,21 +176,19 @@ namespace Lanvoza.WinForms
 
         #region buttons
 
-        private void opt_ScreenChanged(object sender, EventArgs e)
+        private void chk_ScreenChanged(object sender, EventArgs e)
         {
-            // The button being unchecked raises this too.
-            if (!((RadioButton)sender).Checked)
+            miSwitchButton chooser = (miSwitchButton)sender;
+            // Unchecking the other buttons raises this too.
+            if (!chooser.Checked)
                 return;
+
+            Common.SwitchTo(_buttons, chooser);
 
             // The screen left is hidden first, so it switches out before the new one switches in.
             if (_activeScreen != null)
                 _activeScreen.pnl.Visible = false;
-
-            if (sender == optDiary)
-                _activeScreen = _diary;
-            else
-                _activeScreen = _students;
-
+            _activeScreen = _screens[chooser.Index];
             _activeScreen.pnl.Visible = true;
         }
 

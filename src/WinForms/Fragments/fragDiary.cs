@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Lanvoza.Core;
+using Lanvoza.WinForms.Controls;
 
 namespace Lanvoza.WinForms.Fragments
 {
@@ -18,6 +19,7 @@ namespace Lanvoza.WinForms.Fragments
         private fragDiaryLessonPlanRight _planRight;
         private fragDiaryAssignmentsLeft _assignmentsLeft;
         private fragDiaryAssignmentsRight _assignmentsRight;
+        private miSwitchButton[] _tabs;
         /// <summary>
         /// The DiaryTab shown, or -1 before the screen is first shown.
         /// </summary>
@@ -47,7 +49,11 @@ namespace Lanvoza.WinForms.Fragments
             AddPanel(_planRight.pnl, 524);
             AddPanel(_assignmentsLeft.pnl, 20);
             AddPanel(_assignmentsRight.pnl, 524);
+            // nothing is shown until an assignment is picked (after AddPanel: Mono lays out only
+            // the visible anchored controls)
+            _assignmentsRight.AssignmentHasChanged(null);
 
+            _tabs = new miSwitchButton[3] { chkCalendar, chkLessonPlan, chkAssignments };
             _activeTab = -1;
             pnlBooks.Hide();
             Localize();
@@ -55,9 +61,9 @@ namespace Lanvoza.WinForms.Fragments
 
         public override void SwitchingIn()
         {
-            // Checking the button runs opt_TabChanged, which shows the tab.
+            // Checking the button runs chk_TabChanged, which shows the tab.
             if (_activeTab == -1)
-                optLessonPlan.Checked = true;
+                chkLessonPlan.Checked = true;
         }
 
         /// <summary>
@@ -75,8 +81,8 @@ namespace Lanvoza.WinForms.Fragments
 
         private void Localize()
         {
-            optLessonPlan.Text = MessageBoard.School.LessonPlanTerminology;
-            optAssignments.Text = MessageBoard.School.AssignmentTerminology;
+            chkLessonPlan.Text = MessageBoard.School.LessonPlanTerminology;
+            chkAssignments.Text = MessageBoard.School.AssignmentTerminology;
         }
 
         /// <summary>
@@ -125,26 +131,26 @@ namespace Lanvoza.WinForms.Fragments
             _assignmentsLeft.RefreshDataSet(ID);
         }
 
-        private void opt_TabChanged(object sender, EventArgs e)
+        /// <summary>
+        /// Each tab button's Index is its DiaryTab.
+        /// </summary>
+        private void chk_TabChanged(object sender, EventArgs e)
         {
-            // The button being unchecked raises this too.
-            if (!((RadioButton)sender).Checked)
+            miSwitchButton chooser = (miSwitchButton)sender;
+            // Unchecking the other buttons raises this too.
+            if (!chooser.Checked)
                 return;
 
-            if (sender == optCalendar)
-                ShowTab(DiaryTab.Calendar);
-            else if (sender == optLessonPlan)
-                ShowTab(DiaryTab.LessonPlan);
-            else
-                ShowTab(DiaryTab.Assignments);
+            Common.SwitchTo(_tabs, chooser);
+            ShowTab(chooser.Index);
         }
 
         #region Designer support
 
         private IContainer components;
-        private RadioButton optCalendar;
-        private RadioButton optLessonPlan;
-        private RadioButton optAssignments;
+        private miSwitchButton chkCalendar;
+        private miSwitchButton chkLessonPlan;
+        private miSwitchButton chkAssignments;
 
         protected override void Dispose(bool disposing)
         {
@@ -155,68 +161,68 @@ namespace Lanvoza.WinForms.Fragments
 
         private void InitializeComponent()
         {
-            optCalendar = new RadioButton();
-            optLessonPlan = new RadioButton();
-            optAssignments = new RadioButton();
+            chkCalendar = new miSwitchButton();
+            chkLessonPlan = new miSwitchButton();
+            chkAssignments = new miSwitchButton();
             pnl.SuspendLayout();
             SuspendLayout();
             // 
             // pnl
             // 
-            pnl.Controls.Add(optCalendar);
-            pnl.Controls.Add(optLessonPlan);
-            pnl.Controls.Add(optAssignments);
+            pnl.Controls.Add(chkCalendar);
+            pnl.Controls.Add(chkLessonPlan);
+            pnl.Controls.Add(chkAssignments);
             // 
-            // optCalendar
+            // chkCalendar
             // 
-            optCalendar.Appearance = Appearance.Button;
-            optCalendar.BackColor = Color.LightGray;
-            optCalendar.FlatAppearance.CheckedBackColor = Color.LightSteelBlue;
-            optCalendar.FlatStyle = FlatStyle.Flat;
-            optCalendar.Font = new Font("Segoe UI", 11.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
-            optCalendar.Location = new Point(20, 10);
-            optCalendar.Name = "optCalendar";
-            optCalendar.Size = new Size(145, 44);
-            optCalendar.TabIndex = 1;
-            optCalendar.TabStop = false;
-            optCalendar.Text = "Calendar";
-            optCalendar.TextAlign = ContentAlignment.MiddleCenter;
-            optCalendar.UseVisualStyleBackColor = false;
-            optCalendar.CheckedChanged += new EventHandler(opt_TabChanged);
+            chkCalendar.Appearance = Appearance.Button;
+            chkCalendar.BackColor = Color.LightGray;
+            chkCalendar.FlatStyle = FlatStyle.Flat;
+            chkCalendar.Font = new Font("Segoe UI", 11.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+            chkCalendar.Index = DiaryTab.Calendar;
+            chkCalendar.Location = new Point(20, 10);
+            chkCalendar.Name = "chkCalendar";
+            chkCalendar.Size = new Size(145, 44);
+            chkCalendar.TabIndex = 1;
+            chkCalendar.TabStop = false;
+            chkCalendar.Text = "Calendar";
+            chkCalendar.TextAlign = ContentAlignment.MiddleCenter;
+            chkCalendar.UseVisualStyleBackColor = false;
+            chkCalendar.CheckedChanged += new EventHandler(chk_TabChanged);
             // 
-            // optLessonPlan
+            // chkLessonPlan
             // 
-            optLessonPlan.Appearance = Appearance.Button;
-            optLessonPlan.BackColor = Color.LightGray;
-            optLessonPlan.FlatAppearance.CheckedBackColor = Color.LightSteelBlue;
-            optLessonPlan.FlatStyle = FlatStyle.Flat;
-            optLessonPlan.Font = new Font("Segoe UI", 11.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
-            optLessonPlan.Location = new Point(164, 10);
-            optLessonPlan.Name = "optLessonPlan";
-            optLessonPlan.Size = new Size(145, 44);
-            optLessonPlan.TabIndex = 2;
-            optLessonPlan.TabStop = false;
-            optLessonPlan.Text = "{Lesson plans}";
-            optLessonPlan.TextAlign = ContentAlignment.MiddleCenter;
-            optLessonPlan.UseVisualStyleBackColor = false;
-            optLessonPlan.CheckedChanged += new EventHandler(opt_TabChanged);
+            chkLessonPlan.Appearance = Appearance.Button;
+            chkLessonPlan.BackColor = Color.LightGray;
+            chkLessonPlan.FlatStyle = FlatStyle.Flat;
+            chkLessonPlan.Font = new Font("Segoe UI", 11.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+            chkLessonPlan.Index = DiaryTab.LessonPlan;
+            chkLessonPlan.Location = new Point(164, 10);
+            chkLessonPlan.Name = "chkLessonPlan";
+            chkLessonPlan.Size = new Size(145, 44);
+            chkLessonPlan.TabIndex = 2;
+            chkLessonPlan.TabStop = false;
+            chkLessonPlan.Text = "{Lesson plans}";
+            chkLessonPlan.TextAlign = ContentAlignment.MiddleCenter;
+            chkLessonPlan.UseVisualStyleBackColor = false;
+            chkLessonPlan.CheckedChanged += new EventHandler(chk_TabChanged);
             // 
-            // optAssignments
+            // chkAssignments
             // 
-            optAssignments.Appearance = Appearance.Button;
-            optAssignments.BackColor = Color.LightGray;
-            optAssignments.FlatAppearance.CheckedBackColor = Color.LightSteelBlue;
-            optAssignments.FlatStyle = FlatStyle.Flat;
-            optAssignments.Font = new Font("Segoe UI", 11.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
-            optAssignments.Location = new Point(308, 10);
-            optAssignments.Name = "optAssignments";
-            optAssignments.Size = new Size(145, 44);
-            optAssignments.TabIndex = 3;
-            optAssignments.TabStop = false;
-            optAssignments.Text = "{Assignments}";
-            optAssignments.TextAlign = ContentAlignment.MiddleCenter;
-            optAssignments.UseVisualStyleBackColor = false;
-            optAssignments.CheckedChanged += new EventHandler(opt_TabChanged);
+            chkAssignments.Appearance = Appearance.Button;
+            chkAssignments.BackColor = Color.LightGray;
+            chkAssignments.FlatStyle = FlatStyle.Flat;
+            chkAssignments.Font = new Font("Segoe UI", 11.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+            chkAssignments.Index = DiaryTab.Assignments;
+            chkAssignments.Location = new Point(308, 10);
+            chkAssignments.Name = "chkAssignments";
+            chkAssignments.Size = new Size(145, 44);
+            chkAssignments.TabIndex = 3;
+            chkAssignments.TabStop = false;
+            chkAssignments.Text = "{Assignments}";
+            chkAssignments.TextAlign = ContentAlignment.MiddleCenter;
+            chkAssignments.UseVisualStyleBackColor = false;
+            chkAssignments.CheckedChanged += new EventHandler(chk_TabChanged);
             // 
             // fragDiary
             // 
