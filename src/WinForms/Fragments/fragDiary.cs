@@ -44,13 +44,14 @@ namespace Lanvoza.WinForms.Fragments
             _assignmentsRight.TaskUpdated += assignments_TaskUpdated;
             _assignmentsRight.TaskDeleted += _assignmentsLeft.AssignmentDeleted;
 
-            AddPanel(_calendar.pnl, 20);
-            AddPanel(_planLeft.pnl, 20);
-            AddPanel(_planRight.pnl, 524);
-            AddPanel(_assignmentsLeft.pnl, 20);
-            AddPanel(_assignmentsRight.pnl, 524);
-            // nothing is shown until an assignment is picked (after AddPanel: Mono lays out only
-            // the visible anchored controls)
+            // The lists take the screen's height. The right panels keep the height they were
+            // drawn for: under Mono a resize leaves their hidden anchored controls where they were.
+            AddPanel(_calendar.pnl, 20, 578);
+            AddPanel(_planLeft.pnl, 20, 578);
+            AddPanel(_planRight.pnl, 524, _planRight.pnl.Height);
+            AddPanel(_assignmentsLeft.pnl, 20, 578);
+            AddPanel(_assignmentsRight.pnl, 524, _assignmentsRight.pnl.Height);
+            // nothing is shown until an assignment is picked
             _assignmentsRight.AssignmentHasChanged(null);
 
             _tabs = new miSwitchButton[3] { chkCalendar, chkLessonPlan, chkAssignments };
@@ -88,12 +89,11 @@ namespace Lanvoza.WinForms.Fragments
         /// <summary>
         /// A panel's pnl moves into this screen, under the tab buttons, hidden until its tab shows.
         /// </summary>
-        private void AddPanel(Panel panel, int left)
+        private void AddPanel(Panel panel, int left, int height)
         {
             panel.Visible = false;
             panel.Dock = DockStyle.None;
-            panel.Bounds = new Rectangle(left, 60, 480, 578);
-            panel.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left;
+            panel.Bounds = new Rectangle(left, 60, 480, height);
             pnl.Controls.Add(panel);
         }
 
