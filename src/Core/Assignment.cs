@@ -238,8 +238,8 @@ namespace Lanvoza.Core
                 float started = aStatement.ColumnFloat(1);
                 float completed = aStatement.ColumnFloat(2);
 
-                StartedPct = (int)((started / aCount) * 100);
-                CompletedPct = (int)((completed / aCount) * 100);
+                StartedPct = (int)((started / Math.Max(aCount, 1)) * 100);
+                CompletedPct = (int)((completed / Math.Max(aCount, 1)) * 100);
 
                 aStatement.Close();
             }

@@ -120,6 +120,7 @@ namespace Lanvoza.WinForms.Fragments {
                     if (p.ID == planID) {
                         rowSelect = item.Row;
                         xyz = p;
+                        _plan = p;
                     }
             }
 
