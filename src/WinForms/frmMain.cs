@@ -242,7 +242,11 @@ namespace Lanvoza.WinForms
 
             try
             {
-                Process.Start(url);
+                // Mono's shell execute does not hand a link or document to the desktop's opener
+                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                    Process.Start("xdg-open", "\"" + url + "\"");
+                else
+                    Process.Start(url);
             }
             catch (Exception ex)
             {

@@ -194,6 +194,7 @@ namespace Lanvoza.WinForms.Popups
 
                 datRecipient.Text = Note.Recipient;
                 datRecipient.IsValid = Note.IsValid(DataItem.Note_Recipient);
+                EnableDoneButton();
             }
         }
 
