@@ -349,11 +349,11 @@ namespace Lanvoza.Core {
         }
         private KeyType ObjectKeyType(string objectName)
         {
-            if (objectName == "Behaviour")
+            if (objectName == "Behaviour" || objectName == "BehaviourComments" || objectName == "RollAttendance" || objectName == "RollAttendee")
             {
                 return KeyType.String;
             }
-            if (objectName == "Staff")
+            if (objectName == "Staff" || objectName == "Student")
             {
                 return KeyType.Int;
             }

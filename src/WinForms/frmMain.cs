@@ -71,12 +71,12 @@ namespace Lanvoza.WinForms
         #region sync
 
         /// <summary>
-        /// The exporters, by the table their rows go up as. Student is left out until its
-        /// AllDataForUpload stops selecting InSync, which tblStudent lacks.
+        /// The exporters, by the table their rows go up as.
         /// </summary>
         private static readonly KeyValuePair<string, Func<List<IExportData>>>[] Exporters =
         {
             Exporter("tblStaff", Staff.AllDataForUpload),
+            Exporter("tblStudent", Student.AllDataForUpload),
             Exporter("tblStudentNotes", StudentNotes.AllDataForUpload),
             Exporter("tblLessonPlan", LessonPlan.AllDataForUpload),
             Exporter("tblHomework", Homework.AllDataForUpload),
@@ -107,9 +107,9 @@ namespace Lanvoza.WinForms
 
         /// <summary>
         /// Sends the rows not yet in sync (action SYNC) and imports the answer: a results row marks
-        /// each sent row synced, the school's rows changed since the last sync come down.
-        /// refreshViews hands the answer's flags to the screens, for callers that do not redraw
-        /// themselves. A call during a sync runs once that sync is over.
+        /// each sent row synced, the school's rows changed since the last sync come down; then the
+        /// queued files are downloaded. refreshViews hands the flags of both to the screens, for
+        /// callers that do not redraw themselves. A call during a sync runs once that sync is over.
         /// </summary>
         public async void PerformSyncData(bool refreshViews)
         {
@@ -146,8 +146,12 @@ namespace Lanvoza.WinForms
 
             // the rows are imported off the UI thread; the screens are refreshed back on it
             SyncFlags flags = await new WebService(MessageBoard.Settings.LastSchoolIdentifier).Execute(parameters, null, true);
-            if (refreshViews && flags != SyncFlags.Failed && flags != SyncFlags.WrongUserType)
-                RefreshViews(flags);
+            if (flags != SyncFlags.Failed && flags != SyncFlags.WrongUserType)
+            {
+                flags |= await FileTransferItem.DownloadQueued();
+                if (refreshViews)
+                    RefreshViews(flags);
+            }
 
             _isSyncing = false;
             if (_isSyncPending)

@@ -72,6 +72,12 @@ namespace Lanvoza.WinForms.Fragments
         }
         public void RefreshDataSet(SyncFlags flags)
         {
+            // A saved plan on show is read again when plans came down.
+            if (_lessonPlan != null && !_lessonPlan.IsNew && (flags & SyncFlags.LessonPlan) != 0)
+            {
+                _lessonPlan.LoadData(_lessonPlan.ID);
+                PopulateControls();
+            }
         }
 
         private void PopulateControls()

@@ -142,6 +142,27 @@ namespace Lanvoza.WinForms.Fragments
 
 		public void RefreshDataSet (SyncFlags flags)
 			{
+			// Students' rows or photos came down: the lists fetched so far are fetched and drawn
+			// again, and the student shown is let go, as a click on its class header does.
+			if ((flags & (SyncFlags.Students | SyncFlags.Tabs)) == 0)
+				return;
+			_student = null;
+			WipeComments ();
+			WipeStudentDetails ();
+			WipeWorkload ();
+			WipeBehaviour ();
+			if (_listClasses != null)
+				{
+				_listClasses = StudentNotes.ListOfStudentComments ();
+				LoadClassesList ();
+				}
+			if (_listMyClasses != null)
+				{
+				_listMyClasses = Behaviour.ListMyClasses ();
+				_listYearLevels = Behaviour.ListYearLevels ();
+				_listWholeSchool = Behaviour.ListWholeSchool ();
+				LoadBehaviourFilterList ();
+				}
 			}
 
 		// ---
