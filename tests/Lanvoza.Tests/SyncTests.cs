@@ -9,7 +9,7 @@ namespace Lanvoza.Tests
     /// </summary>
     public class SyncTests
     {
-        static LoginMode SignIn(string userKey, string password)
+        internal static LoginMode SignIn(string userKey, string password)
         {
             var login = new LoginController { SchoolIdentifier = "DEMO", UserKey = userKey, Password = password };
             var done = new System.Threading.Tasks.TaskCompletionSource<LoginMode>();

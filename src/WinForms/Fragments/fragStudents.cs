@@ -98,6 +98,7 @@ namespace Lanvoza.WinForms.Fragments
 		// =================
 		void Localize ()
 			{
+			lblTitle.Text = Localized.Item ("Students");
 			chk0.Text   = Localized.Item ("Classes");
 			btn0.Text   = Localized.Item ("StudentsVC.BehaviourClasses");
 			btn1.Text   = Localized.Item ("StudentsVC.BehaviourYear");
@@ -773,6 +774,7 @@ namespace Lanvoza.WinForms.Fragments
 				c.StudentID = _student.ID;
 				c.Note = frm.NewText;
 				c.SaveData ();
+				Common.MainForm.PerformSyncData (false);
 				// The flag is set locally so that PopulateComments takes the notes branch and
 				// shows the new note straight away.
 				_student.HasNotes = true;
