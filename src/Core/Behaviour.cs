@@ -140,6 +140,10 @@ namespace Lanvoza.Core
 			// The snapshot taken at the end holds the empty comment, so IsComplete stays false
 			// until a comment is entered.
 			IsNew = true;
+			ID = Utils.NewID();
+			CreatorID = MessageBoard.CurrentUser.UserID;
+			CreatedOn = DateTime.Now;
+			InSync = SyncState.New;
 			IsNegative = isNegative;
 			IconName = "";
 			Comment = "";

@@ -79,8 +79,11 @@ namespace Lanvoza.Core
             _hasRow = false;
         }
 
+        // A statement not yet opened opens on its first ReadRow, as callers that skip Open expect.
         public bool ReadRow()
         {
+            if (_reader == null && _command != null)
+                Open();
             _hasRow = _reader != null && _reader.Read();
             return _hasRow;
         }

@@ -114,7 +114,9 @@ namespace Lanvoza.Core
             //** Load the base object
             IDataStatement statement;
             StringBuilder sql = new StringBuilder(100);
-            sql.Append("select ClassID,ForDate,MarkedBy,Subject,Attendees,InSync");
+            // tblRollAttendance keeps no Subject: it is the class's subject in the timetable. The
+            // attendees are read by loadAttendees.
+            sql.Append("select ClassID,ForDate,MarkedBy,(select Subject from tblTimeTable t where t.ClassID = tblRollAttendance.ClassID),null,InSync");
             sql.Append("  from tblRollAttendance");
             sql.Append(" where ID = ?");
             statement = dataManager.CreateStatement(sql.ToString());
@@ -215,12 +217,12 @@ namespace Lanvoza.Core
         // the where clause. The two ID checks below keep the parameters in this order.
         if (this.IsNew == true)
         {
-          sql.Append("insert into tblRollAttendance (ID, ClassID,ForDate,MarkedBy,Subject, InSync)");
-          sql.Append(" values (?, ?,?,?,?, ?)");
+          sql.Append("insert into tblRollAttendance (ID, ClassID,ForDate,MarkedBy, InSync)");
+          sql.Append(" values (?, ?,?,?, ?)");
         }
         else
         {
-          sql.Append("update tblRollAttendance set ClassID = ?,ForDate = ?,MarkedBy = ?,Subject = ?,InSync = ?");
+          sql.Append("update tblRollAttendance set ClassID = ?,ForDate = ?,MarkedBy = ?,InSync = ?");
           sql.Append("  where ID = ?");
         }
         //** Save basic info
@@ -234,7 +236,6 @@ namespace Lanvoza.Core
           statement.AddParameterWithInt(this.ClassID);
           statement.AddParameterWithDate(this.ForDate);
           statement.AddParameterWithInt(this.MarkedBy);
-          statement.AddParameterWithString(this.Subject);
           statement.AddParameterWithInt((int)this.InSync);
           if (this.IsNew == false)
           {
@@ -351,9 +352,41 @@ namespace Lanvoza.Core
             return dict;
         }
 
+        /// <summary>
+        /// Starts the roll of a class on a day, with one unmarked attendee per student of the class.
+        /// </summary>
+        public void LoadNew(int classID, DateTime forDate)
+        {
+            this.IsNew = true;
+            this.ID = Utils.NewID();
+            this.ClassID = classID;
+            this.ForDate = forDate;
+            this.MarkedBy = MessageBoard.CurrentUser.UserID;
+            this.InSync = SyncState.New;
+            loadAttendees();
+        }
+
+        /// <summary>
+        /// The classes of the teacher's timetable on forDate, in order of their first period: ID is
+        /// the class, Text its name. A class whose roll is marked for that day has IsSelected set and
+        /// the roll's ID in Key.
+        /// </summary>
         public static List<ListItem> ListOfClassses(DateTime forDate)
         {
             List<ListItem> rows = new List<ListItem>(10);
+            IDataStatement statement = MessageBoard.DataManager.CreateStatement(
+                "select t.ClassID,c.ClassName,r.ID from tblTimeTable t join tblClass c on t.ClassID = c.ID" +
+                " left join tblRollAttendance r on r.ClassID = t.ClassID and r.ForDate = ?" +
+                " where t.DayNo = ? group by t.ClassID order by min(t.StartTime)");
+            statement.AddParameterWithDate(forDate);
+            statement.AddParameterWithInt(TimeTable.DayInCycle(forDate));
+            while (statement.ReadRow())
+            {
+                ListItem item = new ListItem(statement.ColumnInt(0), statement.ColumnString(1), statement.ColumnString(2) != null);
+                item.Key = statement.ColumnString(2);
+                rows.Add(item);
+            }
+            statement.Close();
             return rows;
         }
     }

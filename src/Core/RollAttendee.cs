@@ -101,13 +101,13 @@ namespace Lanvoza.Core
 
         RollStatus zStatus;
     /// <summary>
-    /// Builds an unsaved attendee for a roll. ID is left null and InSync is New, so the first
-    /// export sends it as an add ("A").
+    /// Builds an unsaved attendee for a roll. It has its ID before it is first saved, and InSync
+    /// is New, so the first export sends it as an add ("A").
     /// </summary>
     public void loadNew(string attendanceID,int studentID,string timetableID)
     {
       //** Create a new record
-      this.ID = null;
+      this.ID = Utils.NewID();
       this.IsNew = true;
       this.RollAttendanceID = attendanceID;
       this.StudentID = studentID;
@@ -127,7 +127,8 @@ namespace Lanvoza.Core
       //** Load the base object
       IDataStatement statement;
       StringBuilder sql = new StringBuilder(100);
-      sql.Append("select RollAttendanceID,StudentID,Status,ThumbnailID,InSync");
+      // tblRollAttendee keeps no ThumbnailID: it is the student's timetable number.
+      sql.Append("select RollAttendanceID,StudentID,Status,(select TimeTableID from tblStudent s where s.ID = tblRollAttendee.StudentID),InSync");
       sql.Append("  from tblRollAttendee");
       sql.Append(" where ID = ?");
       statement = dataManager.CreateStatement(sql.ToString());
@@ -177,14 +178,13 @@ namespace Lanvoza.Core
          //**
       if (this.IsNew == true)
       {
-        // The student name is stored in the row alongside StudentID. ID comes first for an insert
-        // and last for an update.
-        sql.Append("insert into tblRollAttendee (ID, RollAttendanceID,StudentID,Status, ThumbnailID,StudentName,InSync)");
-        sql.Append(" values (?, ?,?,?, ?,?,?)");
+        // ID comes first for an insert and last for an update.
+        sql.Append("insert into tblRollAttendee (ID, RollAttendanceID,StudentID,Status,InSync)");
+        sql.Append(" values (?, ?,?,?,?)");
       }
       else
       {
-        sql.Append("update tblRollAttendee set RollAttendanceID = ?,StudentID = ?,Status = ?,ThumbnailID = ?,StudentName = ?,InSync = ?");
+        sql.Append("update tblRollAttendee set RollAttendanceID = ?,StudentID = ?,Status = ?,InSync = ?");
         sql.Append("  where ID = ?");
       }
       //** Save basic info
@@ -198,8 +198,6 @@ namespace Lanvoza.Core
         statement.AddParameterWithString(this.RollAttendanceID);
         statement.AddParameterWithInt(this.StudentID);
         statement.AddParameterWithInt((int)this.Status);
-        statement.AddParameterWithString(this.ThumbnailID);
-        statement.AddParameterWithString(this.StudentName);
         statement.AddParameterWithInt((int)this.InSync);
         if (this.IsNew == false)
         {

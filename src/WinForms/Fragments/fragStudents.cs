@@ -55,6 +55,13 @@ namespace Lanvoza.WinForms.Fragments
 		private List<GroupStudents> _listYearLevels;
 		private List<GroupStudents> _listWholeSchool;
 		private List<ListItem> _listRollMarking;
+		/// <summary>
+		/// This is the roll of the class picked in lvu1 (its row in _listRollMarking is _rollRow),
+		/// or null before one is picked. _isMarking is set while its ticks can be changed.
+		/// </summary>
+		private RollAttendance _roll;
+		private int _rollRow;
+		private bool _isMarking;
 		private Student _student;
 		/// <summary>
 		/// This is the row of the selected behaviour cell in lvuBehaviour, or -1 when none is
@@ -177,6 +184,67 @@ namespace Lanvoza.WinForms.Fragments
 
 		void LoadRollMarkingList ()
 			{
+			ShowRollButtons ();
+			lstDate.Items.Clear ();
+			lstDate.Items.Add (_rollDate.formatDateFull ());
+			lvu1.WipeAll ();
+			// Section 0 holds the day's classes, ticked once their roll is marked. The students of
+			// the class picked follow in section 1, ticked when present.
+			lvu1.DataSets.Add (_listRollMarking);
+			foreach (ListItem item in _listRollMarking)
+				lvu1.AddCell (new cellClass { Text = item.Text, ID = item.ID, IsChosen = item.IsSelected, HasChevron = !item.IsSelected });
+			if (_roll != null)
+				{
+				lvu1.DataSets.Add (_roll.Attendees);
+				lvu1.AddHeader (_listRollMarking [_rollRow].Text);
+				foreach (RollAttendee a in _roll.Attendees)
+					lvu1.AddCell (new cellClass { Text = a.StudentName, ID = a.StudentID });
+				ShowRollTicks ();
+				lvu1.SelectCell (0, _rollRow);
+				}
+			lvu1.ConfigureForDisplay ();
+			}
+
+		/// <summary>
+		/// Loads the roll of the class in row of _listRollMarking: the one saved for _rollDate, or
+		/// a new one.
+		/// </summary>
+		void LoadRoll (int row)
+			{
+			ListItem item = _listRollMarking [row];
+			_rollRow = row;
+			_roll = new RollAttendance ();
+			if (item.IsSelected)
+				_roll.LoadData (item.Key);
+			else
+				_roll.LoadNew (item.ID, _rollDate);
+			lblRollMarkingTitle.Text = string.Format ("{0}, {1}", item.Text, _rollDate.formatDateFull ());
+			_isMarking = false;
+			LoadRollMarkingList ();
+			}
+
+		void ShowRollTicks ()
+			{
+			for (int row = 0; row < _roll.Attendees.Count; row++)
+				((cellClass)lvu1.Cell (1, row)).IsChosen = (_roll.Attendees [row].Status == RollStatus.Present);
+			}
+
+		void SetRollStatus (RollStatus status)
+			{
+			foreach (RollAttendee a in _roll.Attendees)
+				a.Status = status;
+			ShowRollTicks ();
+			}
+
+		void ShowRollButtons ()
+			{
+			// A roll not yet saved can be marked, a saved one amended. While marking, Cancel, Tick
+			// and Done take their place.
+			btnRollMark.Visible = !_isMarking && (_roll != null) && _roll.IsNew;
+			btnRollAmend.Visible = !_isMarking && (_roll != null) && !_roll.IsNew;
+			btnRollCancel.Visible = _isMarking;
+			btnRollTick.Visible = _isMarking;
+			btnRollDone.Visible = _isMarking;
 			}
 		
 		void LoadBehaviourFilterList ()
@@ -891,6 +959,16 @@ namespace Lanvoza.WinForms.Fragments
 		// ---
 		void RollItem_clicked (int section, int row)
 			{
+			// A class (section 0) loads its roll. A student (section 1) is ticked or unticked while
+			// the roll is being marked.
+			if (section == 0)
+				LoadRoll (row);
+			else if (_isMarking)
+				{
+				RollAttendee a = _roll.Attendees [row];
+				a.Status = (a.Status == RollStatus.Present) ? RollStatus.Absent : RollStatus.Present;
+				ShowRollTicks ();
+				}
 			}
 
 		void BehaviourItem_clicked (int section, int row)
@@ -926,6 +1004,9 @@ namespace Lanvoza.WinForms.Fragments
 		// ---
 		private void btnRollMark_Click (object sender, EventArgs e)
 			{
+			// A new roll starts with every student present.
+			SetRollStatus (RollStatus.Present);
+			btnRollAmend_Click (sender, e);
 			}
 
 		private void btnRollTick_Click (object sender, EventArgs e)
@@ -939,18 +1020,35 @@ namespace Lanvoza.WinForms.Fragments
 				btnRollTick.Text = Localized.Item ("tick.allOn");
 			tick = !tick;
 			btnRollTick.Tag = tick;
+			// After the flip a true Tag means all were unticked.
+			SetRollStatus (tick ? RollStatus.Absent : RollStatus.Present);
 			}
 
 		private void btnRollAmend_Click (object sender, EventArgs e)
 			{
+			_isMarking = true;
+			btnRollTick.Tag = false;
+			btnRollTick.Text = Localized.Item ("tick.allOff");
+			ShowRollButtons ();
 			}
 
 		private void btnRollCancel_Click (object sender, EventArgs e)
 			{
+			// The roll is loaded again, which drops the ticks changed.
+			LoadRoll (_rollRow);
 			}
 
 		private void btnRollDone_Click (object sender, EventArgs e)
 			{
+			// The roll and each attendee row are saved for upload, then read back.
+			_roll.SaveData ();
+			foreach (RollAttendee a in _roll.Attendees)
+				a.SaveData ();
+			ListItem item = _listRollMarking [_rollRow];
+			item.Key = _roll.ID;
+			item.IsSelected = true;
+			Common.MainForm.PerformSyncData (false);
+			LoadRoll (_rollRow);
 			}
 
 		// ---
@@ -967,8 +1065,15 @@ namespace Lanvoza.WinForms.Fragments
 			b.LoadNew (_student.ID, chk1.Checked);
 			frm.Behaviour = b;
 			frm.Bounds = SystemSettings.Bounds (frm, Common.MainForm);
-			frm.Show ();
-			DialogResult rtn = frm.DialogResult;
+			frm.ShowDialog ();
+			if (frm.DialogResult == DialogResult.OK)
+				{
+				b.SaveData ();
+				// The flag is set locally so that PopulateBehaviours lists the new award.
+				_student.HasAwards = true;
+				PopulateBehaviours ();
+				Common.MainForm.PerformSyncData (false);
+				}
 			}
 		
 		void behaviourItem_clicked (int section, int row)
@@ -1012,8 +1117,11 @@ namespace Lanvoza.WinForms.Fragments
 				list.RemoveAt (_lastBehaviourRow);
 				lvuBehaviour.RemoveCell (_lastBehaviourRow);
 				lvuBehaviour.ConfigureForDisplay ();
+				// No row is selected any more, as after PopulateBehaviours.
+				_lastBehaviourRow = -1;
+				btnTrash.Enabled = false;
 				}
-			Common.MainForm.SyncingActive = false;
+			Common.MainForm.SyncingActive = true;
 			Common.MainForm.PerformSyncData (false);
 			}
 
