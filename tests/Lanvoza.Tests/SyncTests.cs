@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Lanvoza.Core;
 using Lanvoza.WinForms;
@@ -99,14 +100,17 @@ namespace Lanvoza.Tests
                     Until(() => dm.ExecuteValue("select InSync from tblStudentNotes") == (int)SyncState.OK);
                     Assert.Equal("Asked for extra work", (string)server.Stored("tblStudentNotes")[note.ID]["Note"]);
 
-                    // The Students screen shows the name changed on the server after the next sync.
+                    // The Students screen shows the name changed on the server after the next sync,
+                    // in the list and for the student picked (Year 7 Maths: Noah, Amelia, Oliver).
                     ((CheckBox)frm.Controls.Find("chkStudents", true)[0]).Checked = true;
                     var lvu = (miList)frm.Controls.Find("lvu0", true)[0];
+                    Control name = frm.Controls.Find("lblStudentName", true)[0];
+                    typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(lvu.Cell(0, 2), new object[] { EventArgs.Empty });
+                    Assert.Equal("Oliver Smith", name.Text);
                     string file = Path.Combine(server.DataFolder, "school.json");
                     File.WriteAllText(file, File.ReadAllText(file).Replace("\"Oliver\"", "\"Olly\""));
                     frm.PerformSyncData();
-                    Until(() => Enumerable.Range(0, lvu.DataSets.Count).Any(section => Enumerable.Range(0, lvu.DataSets[section].Count)
-                        .Any(row => ((cellStudent)lvu.Cell(section, row)).StudentName == "Olly Smith")));
+                    Until(() => ((cellStudent)lvu.Cell(0, 2)).StudentName == "Olly Smith" && name.Text == "Olly Smith");
                     frm.Close();
                 }
             }

@@ -151,14 +151,9 @@ namespace Lanvoza.WinForms.Fragments
 		public void RefreshDataSet (SyncFlags flags)
 			{
 			// Students' rows or photos came down: the lists fetched so far are fetched and drawn
-			// again, and the student shown is let go, as a click on its class header does.
+			// again, and the student shown is read and shown again.
 			if ((flags & (SyncFlags.Students | SyncFlags.Tabs)) == 0)
 				return;
-			_student = null;
-			WipeComments ();
-			WipeStudentDetails ();
-			WipeWorkload ();
-			WipeBehaviour ();
 			if (_listClasses != null)
 				{
 				_listClasses = StudentNotes.ListOfStudentComments ();
@@ -170,6 +165,17 @@ namespace Lanvoza.WinForms.Fragments
 				_listYearLevels = Behaviour.ListYearLevels ();
 				_listWholeSchool = Behaviour.ListWholeSchool ();
 				LoadBehaviourFilterList ();
+				}
+			if (_student == null)
+				return;
+			_student.LoadData (_student.ID);
+			if (_activeSection == (int)StudentsSection.Behaviour)
+				PopulateBehaviours ();
+			else
+				{
+				PopulateComments ();
+				PopulateStudentDetails ();
+				PopulateWorkload ();
 				}
 			}
 
