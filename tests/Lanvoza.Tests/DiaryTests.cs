@@ -234,8 +234,7 @@ namespace Lanvoza.Tests
                 string[] students = null;
                 Answer(() => Click(Find(right.pnl, "pnlProgress")), f =>
                 {
-                    var cells = (miList)Find(f, "lvu");
-                    students = Enumerable.Range(0, 3).Select(i => ((cellTaskStats)cells.Cell(0, i)).Stats.StudentName).ToArray();
+                    students = Find(f, "lvu").Controls.OfType<cellTaskStats>().Select(c => c.Stats.StudentName).ToArray();
                     f.Close();
                 });
                 Assert.Equal(new[] { "Noah Patel", "Amelia Smith", "Oliver Smith" }, students);
