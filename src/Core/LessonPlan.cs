@@ -124,7 +124,7 @@ namespace Lanvoza.Core
       public void LoadData(string forID)
         {
             StringBuilder sbSQL = new StringBuilder(150);
-            sbSQL.Append("select ClassID,ForDate,StartTime,Plan,HomeworkTitle,Homework,HomeworkGenerated,InSync");
+            sbSQL.Append("select ClassID,ForDate,StartTime,Plan,HomeworkTitle,Homework,HomeworkGenerated,InSync,IsDeleted");
             sbSQL.Append(" from tblLessonPlan");
             sbSQL.Append(" where ID = ?");
 
@@ -145,6 +145,7 @@ namespace Lanvoza.Core
                 Homework = statement.ColumnString(5);
                 HomeworkGenerated = statement.ColumnBool(6);
                 InSync = (SyncState)statement.ColumnInt(7);
+                IsDeleted = statement.ColumnBool(8);
                 statement.Close();
 
                 this.SaveState();

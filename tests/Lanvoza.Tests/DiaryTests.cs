@@ -183,6 +183,8 @@ namespace Lanvoza.Tests
                 Answer(() => Click(right, "btnTrash"), f => ((Button)Find(f, "btnYes")).PerformClick());
                 Assert.Equal("1", Text("select IsDeleted from tblLessonPlan where ID = '" + science.ID + "'"));
                 Assert.Equal("0", Text("select IsDeleted from tblLessonPlan where ID = '" + maths.ID + "'"));
+                // and goes up to the server as a delete
+                Assert.Equal("D", LessonPlan.AllDataForUpload().Select(r => r.JSONRow()).Single(r => (string)r["ID"] == science.ID)["ACTION"]);
 
                 // homework from the Maths plan: for its class and students, and the plan is marked
                 Click(lvu.Cell(0, 0));
