@@ -6,8 +6,8 @@ using Lanvoza.Core;
 using Lanvoza.WinForms;
 using Lanvoza.WinForms.Controls;
 using Lanvoza.WinForms.Fragments;
-using Lanvoza.WinForms.Popups;
 using Xunit;
+using static Lanvoza.Tests.Ui;
 
 namespace Lanvoza.Tests
 {
@@ -19,9 +19,7 @@ namespace Lanvoza.Tests
     {
         // A Monday of the term imported below.
         static readonly DateTime Monday = new DateTime(2026, 12, 14);
-        const BindingFlags Hidden = BindingFlags.NonPublic | BindingFlags.Instance;
 
-        readonly string _url = WebService.ServerUrl;
         readonly TestDb _db = new TestDb();
         readonly frmMain _frm;
         readonly fragStudents _students;
@@ -29,7 +27,6 @@ namespace Lanvoza.Tests
 
         public BehaviourRollTests()
         {
-            WebService.ServerUrl = "http://127.0.0.1:9/";
             _db.OpenUserDatabase();
             TestDb.Import("{ObjectName:'School',ACTION:'A',ID:1,EnableRollMarking:true,EnableBehaviour:true}");
             TestDb.Import("{ObjectName:'Staff',ACTION:'A',ID:1,FirstName:'Ann',LastName:'Lee',DaysInTimeTable:5,TimetableStartingDay:1}");
@@ -45,7 +42,7 @@ namespace Lanvoza.Tests
             _frm.Show();
             Application.DoEvents();
             Find<CheckBox>(_frm, "chkStudents").Checked = true;
-            _students = (fragStudents)typeof(frmMain).GetField("_students", Hidden).GetValue(_frm);
+            _students = Field<fragStudents>(_frm, "_students");
             _screen = _students.pnl;
         }
 
@@ -53,34 +50,6 @@ namespace Lanvoza.Tests
         {
             _frm.Dispose();
             _db.Dispose();
-            WebService.ServerUrl = _url;
-        }
-
-        static T Find<T>(Control parent, string name) where T : Control
-        {
-            return (T)parent.Controls.Find(name, true)[0];
-        }
-
-        // A click on a miList cell, as the mouse gives it.
-        static void Click(Control cell)
-        {
-            typeof(Control).GetMethod("OnClick", Hidden).Invoke(cell, new object[] { EventArgs.Empty });
-        }
-
-        // Answers the next modal dialog T: prepare runs on it, then its button is clicked.
-        static void Answer<T>(string button, Action<T> prepare = null) where T : Form
-        {
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
-            {
-                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-                if (dialog == null)
-                    return;
-                timer.Stop();
-                prepare?.Invoke(dialog);
-                Find<Button>(dialog, button).PerformClick();
-            };
-            timer.Start();
         }
 
         [Fact]
@@ -88,8 +57,11 @@ namespace Lanvoza.Tests
         {
             Find<CheckBox>(_screen, "chk2").Checked = true;
             Click(Find<miList>(_screen, "lvu2").Cell(0, 0));
-            Answer<frmBehaviourEdit>("btnDone", f => Find<ListBox>(f, "lstComments").SelectedIndex = 0);
-            Find<Button>(_screen, "btnBehaviourAdd").PerformClick();
+            Answer(() => Press(_screen, "btnBehaviourAdd"), f =>
+            {
+                Find<ListBox>(f, "lstComments").SelectedIndex = 0;
+                CloseWith()(f);
+            });
 
             var lvuBehaviour = Find<miList>(_screen, "lvuBehaviour");
             Assert.Equal("Excellent work", lvuBehaviour.UnpackBehaviours(0).Single().Comment);
@@ -97,9 +69,8 @@ namespace Lanvoza.Tests
             Assert.Empty(Behaviour.BehaviourListForStudent(101));
 
             Click(lvuBehaviour.Cell(0, 0));
-            Answer<frmConfirmation>("btnYes");
             var btnTrash = Find<Button>(_screen, "btnTrash");
-            btnTrash.PerformClick();
+            Answer(btnTrash.PerformClick, CloseWith("btnYes"));
             Assert.Empty(Behaviour.BehaviourListForStudent(100));
             Assert.Empty(lvuBehaviour.UnpackBehaviours(0));
             Assert.False(btnTrash.Enabled);
@@ -109,13 +80,13 @@ namespace Lanvoza.Tests
         [Fact]
         public void ARollMarkedSavesOneAttendeeRowPerStudentWithItsTick()
         {
-            typeof(fragStudents).GetField("_rollDate", Hidden).SetValue(_students, Monday);
+            typeof(fragStudents).GetField("_rollDate", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(_students, Monday);
             Find<CheckBox>(_screen, "chk1").Checked = true;
             var lvu1 = Find<miList>(_screen, "lvu1");
             Click(lvu1.Cell(0, 0));
-            Find<Button>(_screen, "btnRollMark").PerformClick();
+            Press(_screen, "btnRollMark");
             Click(lvu1.Cell(1, 1));
-            Find<Button>(_screen, "btnRollDone").PerformClick();
+            Press(_screen, "btnRollDone");
 
             var roll = new RollAttendance();
             roll.LoadData(RollAttendance.ListOfClassses(Monday).Single().Key);

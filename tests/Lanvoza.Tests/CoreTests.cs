@@ -106,6 +106,7 @@ namespace Lanvoza.Tests
                 Assert.Equal("0001-01-01 00:00:00", DateTime.MinValue.formatAnsiDateTime());
             }
         }
+
         [Fact]
         public void TextsComeFromTheDataFile()
         {
@@ -130,12 +131,7 @@ namespace Lanvoza.Tests
                 Assert.Equal(7, SystemSchema.IsValidUser("ann", "secret", "TEST"));
                 Assert.Equal(0, SystemSchema.IsValidUser("ann", "wrong", "TEST"));
 
-                var login = new LoginController { SchoolIdentifier = "TEST", UserKey = "ann", Password = "secret" };
-                var done = new System.Threading.Tasks.TaskCompletionSource<LoginMode>();
-                login.LoginAttemptCompleted += mode => done.SetResult(mode);
-                login.PerformLogin("LOGINCHECK", true);
-                Assert.True(done.Task.Wait(10000));
-                Assert.Equal(LoginMode.Local, done.Task.Result);
+                Assert.Equal(LoginMode.Local, TestDb.SignIn("ann", "secret", "TEST"));
                 Assert.Equal(7, MessageBoard.CurrentUser.UserID);
                 Assert.NotNull(MessageBoard.School);
                 Assert.NotNull(MessageBoard.CurrentTeacher);
@@ -151,18 +147,7 @@ namespace Lanvoza.Tests
         public void AnUnreachableServerIsFailed()
         {
             using (var db = new TestDb())
-            {
-                string url = WebService.ServerUrl;
-                WebService.ServerUrl = "http://127.0.0.1:9/";
-                try
-                {
-                    Assert.Equal(SyncFlags.Failed, WebService.SendEmail("s", "b", "a@b.c", "A").Result);
-                }
-                finally
-                {
-                    WebService.ServerUrl = url;
-                }
-            }
+                Assert.Equal(SyncFlags.Failed, WebService.SendEmail("s", "b", "a@b.c", "A").Result);
         }
     }
 }

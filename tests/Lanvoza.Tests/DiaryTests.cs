@@ -1,13 +1,13 @@
 using System;
 using System.Collections;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Lanvoza.Core;
 using Lanvoza.WinForms;
 using Lanvoza.WinForms.Controls;
 using Lanvoza.WinForms.Fragments;
 using Xunit;
+using static Lanvoza.Tests.Ui;
 
 namespace Lanvoza.Tests
 {
@@ -17,70 +17,9 @@ namespace Lanvoza.Tests
     /// </summary>
     public class DiaryTests
     {
-        static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
-        static Control Find(Control parent, string name)
-        {
-            return parent.Controls.Find(name, true)[0];
-        }
-
-        // Control.OnClick, as a mouse click raises it.
-        static void Click(Control c)
-        {
-            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { EventArgs.Empty });
-            Application.DoEvents();
-        }
-
-        static void Click(fragmentPanel panel, string name)
-        {
-            ((Button)Find(panel.pnl, name)).PerformClick();
-            Application.DoEvents();
-        }
-
-        /// <summary>
-        /// Runs open and answers, in turn, each modal dialog that comes to the top with the next step.
-        /// </summary>
-        static void Answer(Action open, params Action<Form>[] steps)
-        {
-            int done = 0;
-            Form last = null;
-            using (var timer = new Timer { Interval = 150 })
-            {
-                timer.Tick += (s, e) =>
-                {
-                    Form top = Application.OpenForms[Application.OpenForms.Count - 1];
-                    if (top == last || !top.Modal || done == steps.Length)
-                        return;
-                    last = top;
-                    steps[done++](top);
-                };
-                timer.Start();
-                open();
-            }
-            Assert.Equal(steps.Length, done);
-        }
-
-        static Action<Form> Type(string name, string text, string button = "btnDone")
-        {
-            return f =>
-            {
-                Find(f, name).Text = text;
-                ((Button)Find(f, button)).PerformClick();
-            };
-        }
-
-        // A click that opens a further dialog runs once this tick is over.
-        static Action<Form> Open(string name)
-        {
-            return f => f.BeginInvoke((Action)(() => Click(Find(f, name))));
-        }
-
         static Action<Form> Pick(string text)
         {
-            return f => ((Button)f.Controls.Find("pnl", true)[0].Controls.Cast<Control>().First(c => c.Text.StartsWith(text))).PerformClick();
+            return f => ((Button)Find<Control>(f, "pnl").Controls.Cast<Control>().First(c => c.Text.StartsWith(text))).PerformClick();
         }
 
         /// <summary>
@@ -119,25 +58,16 @@ namespace Lanvoza.Tests
 
         static void WithDiary(Action<fragDiary, DateTime> job)
         {
-            string url = WebService.ServerUrl;
-            WebService.ServerUrl = "http://127.0.0.1:9/";
-            try
+            using (var db = new TestDb())
             {
-                using (var db = new TestDb())
+                DateTime day = SignIn(db);
+                using (var frm = new frmMain())
                 {
-                    DateTime day = SignIn(db);
-                    using (var frm = new frmMain())
-                    {
-                        frm.Show();
-                        Application.DoEvents();
-                        job(Field<fragDiary>(frm, "_diary"), day);
-                        frm.Close();
-                    }
+                    frm.Show();
+                    Application.DoEvents();
+                    job(Field<fragDiary>(frm, "_diary"), day);
+                    frm.Close();
                 }
-            }
-            finally
-            {
-                WebService.ServerUrl = url;
             }
         }
 
@@ -153,12 +83,12 @@ namespace Lanvoza.Tests
             {
                 var left = Field<fragDiaryLessonPlanLeft>(diary, "_planLeft");
                 var right = Field<fragDiaryLessonPlanRight>(diary, "_planRight");
-                var lvu = (miList)Find(left.pnl, "lvu");
+                var lvu = Find<miList>(left.pnl, "lvu");
                 Func<LessonPlan[]> plans = () => lvu.DataSets[0].Cast<LessonPlan>().ToArray();
 
                 // next month, then its first Monday from the day picker: that day's timetable
-                Click(left, "btnNext");
-                Answer(() => Click(left, "btnDayOfMonth"), Pick(monday.Day.ToString()));
+                Press(left.pnl, "btnNext");
+                Answer(() => Press(left.pnl, "btnDayOfMonth"), Pick(monday.Day.ToString()));
                 Assert.Equal(monday, MessageBoard.CurrentDate);
                 Assert.Equal(new[] { "Year 7 Maths (9:00 AM)", "Year 8 Science (11:20 AM)" },
                     plans().Select(p => p.ClassName + " (" + p.StartTime.formatTime(true) + ")"));
@@ -166,9 +96,9 @@ namespace Lanvoza.Tests
 
                 // the Maths slot's plan, saved through the right panel
                 Click(lvu.Cell(0, 0));
-                Answer(() => Click(right, "btnEdit"), f =>
+                Answer(() => Press(right.pnl, "btnEdit"), f =>
                 {
-                    Find(f, "txtPlan").Text = "Fractions";
+                    Find<Control>(f, "txtPlan").Text = "Fractions";
                     Type("txtHomeworkTitle", "Fractions sheet")(f);
                 });
                 LessonPlan maths = plans()[0];
@@ -176,11 +106,11 @@ namespace Lanvoza.Tests
                 Assert.Equal("Fractions", Text("select Plan from tblLessonPlan where ID = '" + maths.ID + "'"));
 
                 // a plan added for the Science slot is shown, and the trash deletes that one
-                Answer(() => Click(right, "btnAdd"), Open("datClass"), Pick("Year 8 Science"), Type("txtPlan", "Density"));
+                Answer(() => Press(right.pnl, "btnAdd"), Open("datClass"), Pick("Year 8 Science"), Type("txtPlan", "Density"));
                 LessonPlan science = plans()[1];
                 Assert.Equal("Density", science.Plan);
-                Assert.Equal("11:20 AM - Year 8 Science", Find(right.pnl, "lblPlanTitle").Text);
-                Answer(() => Click(right, "btnTrash"), f => ((Button)Find(f, "btnYes")).PerformClick());
+                Assert.Equal("11:20 AM - Year 8 Science", Find<Control>(right.pnl, "lblPlanTitle").Text);
+                Answer(() => Press(right.pnl, "btnTrash"), CloseWith("btnYes"));
                 Assert.Equal("1", Text("select IsDeleted from tblLessonPlan where ID = '" + science.ID + "'"));
                 Assert.Equal("0", Text("select IsDeleted from tblLessonPlan where ID = '" + maths.ID + "'"));
                 // and goes up to the server as a delete
@@ -188,11 +118,11 @@ namespace Lanvoza.Tests
 
                 // homework from the Maths plan: for its class and students, and the plan is marked
                 Click(lvu.Cell(0, 0));
-                Answer(() => Click(right, "btnHomework"), f => ((Button)Find(f, "btnDone")).PerformClick());
+                Answer(() => Press(right.pnl, "btnHomework"), CloseWith());
                 Assert.Equal("11|Fractions sheet|3,2,1", Text("select ClassID||'|'||Task||'|'||ForStudents from tblHomework"));
                 Assert.Equal("1", Text("select HomeworkGenerated from tblLessonPlan where ID = '" + maths.ID + "'"));
-                Assert.True(Find(right.pnl, "lblGenerated").Visible);
-                Assert.False(Find(right.pnl, "btnHomework").Visible);
+                Assert.True(Find<Control>(right.pnl, "lblGenerated").Visible);
+                Assert.False(Find<Control>(right.pnl, "btnHomework").Visible);
             });
         }
 
@@ -203,8 +133,8 @@ namespace Lanvoza.Tests
             {
                 var left = Field<fragDiaryAssignmentsLeft>(diary, "_assignmentsLeft");
                 var right = Field<fragDiaryAssignmentsRight>(diary, "_assignmentsRight");
-                var lvu = (miList)Find(left.pnl, "lvu");
-                Click(Find(diary.pnl, "chkAssignments"));
+                var lvu = Find<miList>(left.pnl, "lvu");
+                Click(Find<Control>(diary.pnl, "chkAssignments"));
 
                 // no status rows yet: no progress, not a division by zero
                 var unsaved = new Assignment();
@@ -213,12 +143,12 @@ namespace Lanvoza.Tests
                 Assert.Equal(0, unsaved.StartedPct);
 
                 // for Year 7 Maths (the first class), all its students ticked
-                Answer(() => Click(right, "btnAdd"), Open("datClass"),
+                Answer(() => Press(right.pnl, "btnAdd"), Open("datClass"),
                     f =>
                     {
                         // Done shows once the student page has slid in
-                        Click(((miList)Find(f, "lvuClasses")).Cell(0, 0));
-                        var done = (Button)Find(f, "btnDone");
+                        Click(Find<miList>(f, "lvuClasses").Cell(0, 0));
+                        var done = Find<Button>(f, "btnDone");
                         while (!done.CanSelect)
                             Application.DoEvents();
                         done.PerformClick();
@@ -226,25 +156,25 @@ namespace Lanvoza.Tests
                     Type("txtTask", "Poster"));
                 var added = (Assignment)lvu.DataSets.Cast<IList>().Single()[0];
                 Assert.Equal("Year 7 Maths - Poster", lvu.Cell(0, 0).Text);
-                Assert.Equal("0%", Find(right.pnl, "lblStartedPct").Text);
-                Assert.Equal("0%", Find(right.pnl, "lblDonePct").Text);
+                Assert.Equal("0%", Find<Control>(right.pnl, "lblStartedPct").Text);
+                Assert.Equal("0%", Find<Control>(right.pnl, "lblDonePct").Text);
 
-                Answer(() => Click(right, "btnEdit"), Type("txtTask", "Poster (A3)"));
+                Answer(() => Press(right.pnl, "btnEdit"), Type("txtTask", "Poster (A3)"));
                 Assert.Equal("Year 7 Maths - Poster (A3)", lvu.Cell(0, 0).Text);
                 Assert.Equal("Poster (A3)", Text("select Task from tblAssignment where ID = '" + added.ID + "'"));
 
                 string[] students = null;
-                Answer(() => Click(Find(right.pnl, "pnlProgress")), f =>
+                Answer(() => Click(Find<Control>(right.pnl, "pnlProgress")), f =>
                 {
-                    students = Find(f, "lvu").Controls.OfType<cellTaskStats>().Select(c => c.Stats.StudentName).ToArray();
+                    students = Find<Control>(f, "lvu").Controls.OfType<cellTaskStats>().Select(c => c.Stats.StudentName).ToArray();
                     f.Close();
                 });
                 Assert.Equal(new[] { "Noah Patel", "Amelia Smith", "Oliver Smith" }, students);
 
-                Answer(() => Click(right, "btnTrash"), f => ((Button)Find(f, "btnYes")).PerformClick());
+                Answer(() => Press(right.pnl, "btnTrash"), CloseWith("btnYes"));
                 Assert.Empty(lvu.DataSets);
                 Assert.Equal("1", Text("select IsDeleted from tblAssignment where ID = '" + added.ID + "'"));
-                Assert.Equal("", Find(right.pnl, "lblTask").Text);
+                Assert.Equal("", Find<Control>(right.pnl, "lblTask").Text);
             });
         }
     }

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -7,6 +6,7 @@ using Lanvoza.WinForms;
 using Lanvoza.WinForms.Controls;
 using Lanvoza.WinForms.Popups;
 using Xunit;
+using static Lanvoza.Tests.Ui;
 
 namespace Lanvoza.Tests
 {
@@ -16,91 +16,49 @@ namespace Lanvoza.Tests
     /// </summary>
     public class MessageInfoTests
     {
-        static T Find<T>(Control parent, string name) where T : Control
-        {
-            return (T)parent.Controls.Find(name, true)[0];
-        }
-
-        // A click as the user's: Control.OnClick (protected) of a cell or field.
-        static void Click(Control c)
-        {
-            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { EventArgs.Empty });
-        }
-
         [Fact]
         public void MessageToTwoStudentsOfAClassIsSavedForUpload()
         {
-            string url = WebService.ServerUrl;
-            WebService.ServerUrl = "http://127.0.0.1:9/";
-            try
+            using (var db = new TestDb())
             {
-                using (var db = new TestDb())
+                db.OpenUserDatabase();
+                TestDb.Import("{ObjectName:'School',ACTION:'A',ID:1,AllowTeacherMessages:true}");
+                TestDb.Import("{ObjectName:'Class',ACTION:'A',ID:11,ClassCode:'7MA',ClassName:'Year 7 Maths'}");
+                string[] students = { "1,'Oliver','Smith'", "2,'Amelia','Smith'", "3,'Noah','Patel'" };
+                foreach (string s in students)
                 {
-                    db.OpenUserDatabase();
-                    TestDb.Import("{ObjectName:'School',ACTION:'A',ID:1,AllowTeacherMessages:true}");
-                    TestDb.Import("{ObjectName:'Class',ACTION:'A',ID:11,ClassCode:'7MA',ClassName:'Year 7 Maths'}");
-                    string[] students = { "1,'Oliver','Smith'", "2,'Amelia','Smith'", "3,'Noah','Patel'" };
-                    foreach (string s in students)
-                    {
-                        string[] f = s.Split(',');
-                        TestDb.Import("{ObjectName:'Student',ACTION:'A',ID:" + f[0] + ",FirstName:" + f[1] + ",LastName:" + f[2] + "}");
-                        TestDb.Import("{ObjectName:'StudentClasses',ACTION:'A',ID:" + f[0] + ",StudentID:" + f[0] + ",ClassID:11}");
-                    }
-
-                    using (var main = new frmMain())
-                    {
-                        main.Show();
-                        Application.DoEvents();
-
-                        // The title first, then the recipients: Done must follow the pick.
-                        int step = 0;
-                        bool doneEnabled = false;
-                        var tmr = new Timer { Interval = 100 };
-                        tmr.Tick += (sender, e) =>
-                        {
-                            var picker = Application.OpenForms.OfType<frmClassPicker>().FirstOrDefault();
-                            var frm = Application.OpenForms.OfType<frmMessageToOthers>().FirstOrDefault();
-                            if (step == 0 && frm != null)
-                            {
-                                Find<miEditText>(frm, "txtSubject").Text = "Trip on Friday";
-                                // the picker is modal: it is opened after this tick
-                                frm.BeginInvoke((Action)(() => Click(Find<Control>(frm, "datRecipient"))));
-                                step++;
-                            }
-                            else if (step == 1 && picker != null)
-                            {
-                                Click(Find<miList>(picker, "lvuClasses").Cell(0, 0));
-                                // by last name: Noah Patel is row 0, and is unticked
-                                Click(Find<miList>(picker, "lvuStudents").Cell(0, 0));
-                                Find<Button>(picker, "btnDone").PerformClick();
-                                step++;
-                            }
-                            else if (step == 2 && picker == null)
-                            {
-                                tmr.Stop();
-                                doneEnabled = Find<Button>(frm, "btnDone").Enabled;
-                                if (doneEnabled)
-                                    Find<Button>(frm, "btnDone").PerformClick();
-                                else
-                                    frm.Close();
-                            }
-                        };
-                        tmr.Start();
-                        Find<Button>(main, "btnMessage").PerformClick();
-                        tmr.Dispose();
-
-                        Assert.True(doneEnabled);
-                        Note note = (Note)Note.AllDataForUpload().Single();
-                        Assert.Equal("Trip on Friday", note.Title);
-                        Assert.Equal(11, note.ClassID);
-                        Assert.Equal(new[] { "1", "2" }, note.ForStudents.Split(',').OrderBy(id => id));
-                        main.Close();
-                    }
+                    string[] f = s.Split(',');
+                    TestDb.Import("{ObjectName:'Student',ACTION:'A',ID:" + f[0] + ",FirstName:" + f[1] + ",LastName:" + f[2] + "}");
+                    TestDb.Import("{ObjectName:'StudentClasses',ACTION:'A',ID:" + f[0] + ",StudentID:" + f[0] + ",ClassID:11}");
                 }
-            }
-            finally
-            {
-                WebService.ServerUrl = url;
+
+                using (var main = new frmMain())
+                {
+                    main.Show();
+                    Application.DoEvents();
+
+                    // The title first, then the recipients: Done must follow the pick.
+                    Answer(() => Press(main, "btnMessage"),
+                        f =>
+                        {
+                            Find<miEditText>(f, "txtSubject").Text = "Trip on Friday";
+                            Open("datRecipient")(f);
+                        },
+                        picker =>
+                        {
+                            Click(Find<miList>(picker, "lvuClasses").Cell(0, 0));
+                            // by last name: Noah Patel is row 0, and is unticked
+                            Click(Find<miList>(picker, "lvuStudents").Cell(0, 0));
+                            CloseWith()(picker);
+                        },
+                        CloseWith());
+
+                    Note note = (Note)Note.AllDataForUpload().Single();
+                    Assert.Equal("Trip on Friday", note.Title);
+                    Assert.Equal(11, note.ClassID);
+                    Assert.Equal(new[] { "1", "2" }, note.ForStudents.Split(',').OrderBy(id => id));
+                    main.Close();
+                }
             }
         }
 

@@ -1,7 +1,7 @@
 using System.Windows.Forms;
-using Lanvoza.Core;
 using Lanvoza.WinForms;
 using Xunit;
+using static Lanvoza.Tests.Ui;
 
 namespace Lanvoza.Tests
 {
@@ -11,43 +11,29 @@ namespace Lanvoza.Tests
     /// </summary>
     public class StartTests
     {
-        static T Find<T>(Control parent, string name) where T : Control
-        {
-            return (T)parent.Controls.Find(name, true)[0];
-        }
-
         [Fact]
         public void MainWindowAndBothScreensOpenOnAnEmptyUserDatabase()
         {
-            string url = WebService.ServerUrl;
-            WebService.ServerUrl = "http://127.0.0.1:9/";
-            try
+            using (var db = new TestDb())
             {
-                using (var db = new TestDb())
+                db.OpenUserDatabase();
+                using (var frm = new frmMain())
                 {
-                    db.OpenUserDatabase();
-                    using (var frm = new frmMain())
-                    {
-                        frm.Show();
-                        Application.DoEvents();
-                        Assert.Same(frm, Common.MainForm);
+                    frm.Show();
+                    Application.DoEvents();
+                    Assert.Same(frm, Common.MainForm);
 
-                        string[] buttons = { "chkCalendar", "chkAssignments", "chkLessonPlan", "chkStudents", "chkDiary" };
-                        foreach (string name in buttons)
-                        {
-                            var chk = Find<CheckBox>(frm, name);
-                            chk.Checked = true;
-                            Application.DoEvents();
-                            Assert.False(chk.Enabled);
-                        }
-                        Assert.True(Find<Control>(frm, "lvu").Visible);
-                        frm.Close();
+                    string[] buttons = { "chkCalendar", "chkAssignments", "chkLessonPlan", "chkStudents", "chkDiary" };
+                    foreach (string name in buttons)
+                    {
+                        var chk = Find<CheckBox>(frm, name);
+                        chk.Checked = true;
+                        Application.DoEvents();
+                        Assert.False(chk.Enabled);
                     }
+                    Assert.True(Find<Control>(frm, "lvu").Visible);
+                    frm.Close();
                 }
-            }
-            finally
-            {
-                WebService.ServerUrl = url;
             }
         }
 

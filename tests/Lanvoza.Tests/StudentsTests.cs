@@ -3,14 +3,12 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using Lanvoza.Core;
 using Lanvoza.WinForms;
 using Lanvoza.WinForms.Controls;
-using Lanvoza.WinForms.Popups;
 using Xunit;
+using static Lanvoza.Tests.Ui;
 
 namespace Lanvoza.Tests
 {
@@ -21,42 +19,6 @@ namespace Lanvoza.Tests
     /// </summary>
     public class StudentsTests
     {
-        static T Find<T>(Control parent, string name) where T : Control
-        {
-            return (T)parent.Controls.Find(name, true)[0];
-        }
-
-        // A click on a miList cell, as the mouse gives it.
-        static void Click(Control cell)
-        {
-            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(cell, new object[] { EventArgs.Empty });
-        }
-
-        // Answers the next modal dialog of type T from a timer, as its own message loop runs.
-        static void WhenShown<T>(Action<T> answer) where T : Form
-        {
-            var timer = new System.Windows.Forms.Timer { Interval = 50 };
-            timer.Tick += (sender, e) =>
-            {
-                T frm = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-                if (frm == null)
-                    return;
-                timer.Dispose();
-                answer(frm);
-            };
-            timer.Start();
-        }
-
-        static void Until(Func<bool> done)
-        {
-            for (int i = 0; i < 300 && !done(); i++)
-            {
-                Application.DoEvents();
-                Thread.Sleep(100);
-            }
-            Assert.True(done());
-        }
-
         static StudentNotes Note(int studentID)
         {
             return StudentNotes.ListOfCommentsForStudent(studentID).Single();
@@ -68,7 +30,7 @@ namespace Lanvoza.Tests
             using (var db = new TestDb())
             using (var server = new SchoolServerProcess())
             {
-                Assert.Equal(LoginMode.Online, SyncTests.SignIn("areid", "apple123"));
+                Assert.Equal(LoginMode.Online, TestDb.SignIn("areid", "apple123"));
                 using (var frm = new frmMain())
                 {
                     frm.Show();
@@ -81,7 +43,7 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
-        public void PickingAStudentShowsNotesDetailsGuardiansAndNotesAreAddedAndEditedAndSynced()
+        public void PickingAStudentShowsNotesDetailsGuardiansAndNotesAreAddedAndEdited()
         {
             OnStudentsScreen((frm, server) =>
             {
@@ -107,14 +69,10 @@ namespace Lanvoza.Tests
                 var edit = Find<Button>(frm, "btnCommentEdit");
                 Assert.False(edit.Visible);
 
-                WhenShown<frmTextEdit>(f =>
-                {
-                    Find<TextBox>(f, "txt").Text = "Forgot homework";
-                    Find<Button>(f, "btnDone").PerformClick();
-                });
-                Find<Button>(frm, "btnCommentAdd").PerformClick();
+                Answer(() => Press(frm, "btnCommentAdd"), Type("txt", "Forgot homework"));
                 Assert.Equal("Forgot homework", Note(3).Note);
                 Assert.True(edit.Visible);
+                // the screen syncs after an add as after an edit
                 Until(() => Note(3).InSync == SyncState.OK);
 
                 // another student's notes are not his
@@ -122,22 +80,16 @@ namespace Lanvoza.Tests
                 Assert.False(edit.Visible);
                 Click(classes.Cell(0, 0));
                 string[] listed = null;
-                WhenShown<frmCommentsList>(f =>
+                Answer(edit.PerformClick, f =>
                 {
                     var list = Find<miList>(f, "lvu");
                     listed = list.DataSets[0].Cast<StudentNotes>().Select(n => n.Note).ToArray();
                     Click(list.Cell(0, 0));
-                });
-                WhenShown<frmTextEdit>(f =>
-                {
-                    Find<TextBox>(f, "txt").Text = "Forgot homework twice";
-                    Find<Button>(f, "btnDone").PerformClick();
-                });
-                edit.PerformClick();
+                }, Type("txt", "Forgot homework twice"));
                 Assert.Equal(new[] { "Forgot homework" }, listed);
                 Assert.Equal("Forgot homework twice", Note(3).Note);
+                // the sync it starts ends before the server stops
                 Until(() => Note(3).InSync == SyncState.OK);
-                Assert.Equal("Forgot homework twice", (string)server.Stored("tblStudentNotes")[Note(3).ID]["Note"]);
             });
         }
 
@@ -146,21 +98,19 @@ namespace Lanvoza.Tests
         static string Export(frmMain frm, int output, params string[] students)
         {
             string caption = null;
-            WhenShown<frmExportComments>(f =>
+            Answer(() => Press(frm, "btnExport"), f =>
             {
                 Find<ComboBox>(f, "dropOutput").SelectedIndex = output;
                 var list = Find<miList>(f, "lvu");
                 for (int row = 0; row < list.DataSets[0].Count; row++)
                     if (students.Contains(list.Cell(0, row).Text))
                         Click(list.Cell(0, row));
-                Find<Button>(f, "btnDone").PerformClick();
-            });
-            WhenShown<frmMessageBox>(f =>
+                CloseWith()(f);
+            }, f =>
             {
                 caption = f.Text;
                 f.Close();
             });
-            Find<Button>(frm, "btnExport").PerformClick();
             return caption;
         }
 

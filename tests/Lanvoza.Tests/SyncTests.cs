@@ -1,13 +1,12 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Lanvoza.Core;
 using Lanvoza.WinForms;
 using Lanvoza.WinForms.Controls;
 using Xunit;
+using static Lanvoza.Tests.Ui;
 
 namespace Lanvoza.Tests
 {
@@ -16,43 +15,21 @@ namespace Lanvoza.Tests
     /// </summary>
     public class SyncTests
     {
-        internal static LoginMode SignIn(string userKey, string password)
-        {
-            var login = new LoginController { SchoolIdentifier = "DEMO", UserKey = userKey, Password = password };
-            var done = new System.Threading.Tasks.TaskCompletionSource<LoginMode>();
-            login.LoginAttemptCompleted += mode => done.SetResult(mode);
-            login.PerformLogin("LOGINCHECK", true);
-            Assert.True(done.Task.Wait(30000));
-            return done.Task.Result;
-        }
-
-        // Runs the window's message loop (where a sync ends) until done holds.
-        static void Until(Func<bool> done)
-        {
-            var clock = Stopwatch.StartNew();
-            while (!done())
-            {
-                Assert.True(clock.ElapsedMilliseconds < 30000);
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(20);
-            }
-        }
-
         [Fact]
         public void FirstSignInFillsTheUserDatabaseAndTheNextIsLocal()
         {
             using (var db = new TestDb())
             using (var server = new SchoolServerProcess())
             {
-                Assert.Equal(LoginMode.Failed, SignIn("areid", "banana456"));
-                Assert.Equal(LoginMode.Online, SignIn("areid", "apple123"));
+                Assert.Equal(LoginMode.Failed, TestDb.SignIn("areid", "banana456"));
+                Assert.Equal(LoginMode.Online, TestDb.SignIn("areid", "apple123"));
                 Assert.Equal("Anna Reid", MessageBoard.CurrentTeacher.FullName);
                 Assert.Equal(new[] { "Year 7 Maths", "Year 8 Science" }, Class.SubjectList().Select(c => c.Text).OrderBy(s => s));
                 Assert.Equal(new[] { "Oliver Smith", "Amelia Smith", "Noah Patel" }.OrderBy(s => s),
                     StudentClasses.ListOfStudentsInClass(11).Select(s => s.Text).OrderBy(s => s));
 
                 server.Stop();
-                Assert.Equal(LoginMode.Local, SignIn("areid", "apple123"));
+                Assert.Equal(LoginMode.Local, TestDb.SignIn("areid", "apple123"));
                 Assert.Equal("Anna Reid", MessageBoard.CurrentTeacher.FullName);
             }
         }
@@ -81,7 +58,7 @@ namespace Lanvoza.Tests
             using (var db = new TestDb())
             using (var server = new SchoolServerProcess())
             {
-                Assert.Equal(LoginMode.Online, SignIn("areid", "apple123"));
+                Assert.Equal(LoginMode.Online, TestDb.SignIn("areid", "apple123"));
                 IDataManager dm = MessageBoard.DataManager;
                 using (var frm = new frmMain())
                 {
@@ -102,10 +79,10 @@ namespace Lanvoza.Tests
 
                     // The Students screen shows the name changed on the server after the next sync,
                     // in the list and for the student picked (Year 7 Maths: Noah, Amelia, Oliver).
-                    ((CheckBox)frm.Controls.Find("chkStudents", true)[0]).Checked = true;
-                    var lvu = (miList)frm.Controls.Find("lvu0", true)[0];
-                    Control name = frm.Controls.Find("lblStudentName", true)[0];
-                    typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(lvu.Cell(0, 2), new object[] { EventArgs.Empty });
+                    Find<CheckBox>(frm, "chkStudents").Checked = true;
+                    var lvu = Find<miList>(frm, "lvu0");
+                    Control name = Find<Control>(frm, "lblStudentName");
+                    Click(lvu.Cell(0, 2));
                     Assert.Equal("Oliver Smith", name.Text);
                     string file = Path.Combine(server.DataFolder, "school.json");
                     File.WriteAllText(file, File.ReadAllText(file).Replace("\"Oliver\"", "\"Olly\""));

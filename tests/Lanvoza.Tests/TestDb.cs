@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading.Tasks;
 using Lanvoza.Core;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -10,16 +11,19 @@ using Xunit;
 namespace Lanvoza.Tests
 {
     /// <summary>
-    /// A fresh data folder in the temp folder with MessageBoard filled on it, as at start-up.
-    /// OpenUserDatabase signs in a teacher without a server: it opens (creates) that user's
-    /// database as Login does.
+    /// A fresh data folder in the temp folder with MessageBoard filled on it, as at start-up, and
+    /// WebService.ServerUrl on a closed port (no server) until Dispose. OpenUserDatabase signs in a
+    /// teacher without a server: it opens (creates) that user's database as Login does.
     /// </summary>
     public sealed class TestDb : IDisposable
     {
+        private readonly string _serverUrl = WebService.ServerUrl;
+
         public string Folder { get; private set; }
 
         public TestDb()
         {
+            WebService.ServerUrl = "http://127.0.0.1:9/";
             Folder = Path.Combine(Path.GetTempPath(), "lanvoza-test-" + Guid.NewGuid().ToString("N"));
             MessageBoard.Initialize(Folder);
         }
@@ -33,6 +37,17 @@ namespace Lanvoza.Tests
             new Login().OpenDatabase(settings);
         }
 
+        // Signs in as the sign-in window does.
+        public static LoginMode SignIn(string userKey, string password, string school = "DEMO")
+        {
+            var login = new LoginController { SchoolIdentifier = school, UserKey = userKey, Password = password };
+            var done = new TaskCompletionSource<LoginMode>();
+            login.LoginAttemptCompleted += mode => done.SetResult(mode);
+            login.PerformLogin("LOGINCHECK", true);
+            Assert.True(done.Task.Wait(30000));
+            return done.Task.Result;
+        }
+
         // Imports one row as WebService does with each row of the server's answer.
         public static SyncFlags Import(string json)
         {
@@ -44,6 +59,7 @@ namespace Lanvoza.Tests
             MessageBoard.DataManager.CloseDatabase();
             MessageBoard.DownloadDataManager.CloseDatabase();
             MessageBoard.SystemDataManager.CloseDatabase();
+            WebService.ServerUrl = _serverUrl;
             try { Directory.Delete(Folder, true); } catch (IOException) { }
         }
     }
