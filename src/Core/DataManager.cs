@@ -162,26 +162,11 @@ namespace Lanvoza.Core
             return Encoding.UTF8.GetString(Convert.FromBase64String(str ?? ""));
         }
 
-        // The server takes these texts only base64-encoded.
-        public string Encrypt(string str)
-        {
-            return Base64Encode(str);
-        }
-
-        public string Decrypt(string str64)
-        {
-            return Base64Decode(str64);
-        }
-
-        public string EncryptPassword(string str)
-        {
-            return Base64Encode(str);
-        }
-
-        public string DecryptPassword(string str64)
-        {
-            return Base64Decode(str64);
-        }
+        // Nothing calls these.
+        public string Encrypt(string str) { throw new NotSupportedException(); }
+        public string Decrypt(string str64) { throw new NotSupportedException(); }
+        public string EncryptPassword(string str) { throw new NotSupportedException(); }
+        public string DecryptPassword(string str64) { throw new NotSupportedException(); }
 
         #endregion
     }

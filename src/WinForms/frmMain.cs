@@ -214,6 +214,7 @@ namespace Lanvoza.WinForms
         {
             var frm = new frmInfoList();
             frm.InfoType = infoType;
+            frm.Text = button.Text;
             frm.AnchorPoint = button.PointToScreen(new Point(button.Width, button.Height));
 
             SyncingActive = false;

@@ -43,6 +43,8 @@ namespace Lanvoza.WinForms.Popups
             btnCancel.Text = Localized.Item("Cancel");
             btnDone.Text = Localized.Item("Done");
             base.OnLoad(e);
+            // the title the sheet's Load set is the window's caption too (Mono shows "Unnamed Window")
+            Text = lblTitle.Text;
         }
 
         protected virtual void btnDone_Click(object sender, EventArgs e)

@@ -154,6 +154,7 @@ namespace Lanvoza.WinForms.Popups
                 btnCancel.Visible   = false;
                 lblTitle .Text      = $"{Localized.Item("Select")} {Localized.Item("Student")}";
             }
+            Text = lblTitle.Text;
             EnableDoneButton();
         }
 
