@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
+using Lanvoza.Core;
 using Lanvoza.WinForms.Properties;
 
 namespace Lanvoza.WinForms.Controls
@@ -23,6 +24,20 @@ namespace Lanvoza.WinForms.Controls
                 g.DrawImage(image, 0, 0, width, height);
             }
             return result;
+        }
+
+        /// <summary>
+        /// A picture file shrunk to the given size, or null when there is none; the file is not
+        /// kept open.
+        /// </summary>
+        public static Bitmap LoadPicture(string filename, int width, int height)
+        {
+            if ((filename == null) || !MessageBoard.FileManager.FileExists(filename))
+                return null;
+            Bitmap raw = (Bitmap)Image.FromFile(filename);
+            Bitmap image = ResizeImage(raw, width, height);
+            raw.Dispose();
+            return image;
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using Lanvoza.WinForms.Controls;
 
 namespace Lanvoza.WinForms.Fragments
 {
@@ -8,7 +9,7 @@ namespace Lanvoza.WinForms.Fragments
     /// Base of every screen. The form itself is never shown: the main window takes the screen's
     /// pnl. ParentViews are the main window's views, handed on to the dialogs a screen opens.
     /// </summary>
-    public class fragmentBase : Form
+    public class fragmentBase : miForm
     {
         protected List<Control> ParentViews { get; private set; }
 
@@ -39,16 +40,6 @@ namespace Lanvoza.WinForms.Fragments
             point.Offset(offset);
             return point;
         }
-
-        /// <summary>
-        /// Keeps the designer's pixel layout: under Mono a stand-in for Segoe UI has other metrics,
-        /// and autoscaling to them would stretch the screen past its host.
-        /// </summary>
-        protected override void ScaleControl(SizeF factor, BoundsSpecified specified)
-        {
-        }
-
-        protected override bool ScaleChildren { get { return false; } }
 
         private void InitializeComponent()
         {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using Lanvoza.Core;
+using Lanvoza.WinForms.Controls;
 
 namespace Lanvoza.WinForms.Popups
 {
@@ -11,7 +12,7 @@ namespace Lanvoza.WinForms.Popups
     /// and pnl holding the sheet's own controls under it. The controls are built here, before the
     /// derived InitializeComponent adjusts and fills them.
     /// </summary>
-    public class frmBaseEdit : Form
+    public class frmBaseEdit : miForm
     {
         protected Panel pnlNavBar;
         protected Label lblTitle;
@@ -57,16 +58,6 @@ namespace Lanvoza.WinForms.Popups
         {
             Close();
         }
-
-        /// <summary>
-        /// Keeps the designer's pixel layout: under Mono a stand-in for Segoe UI has other metrics,
-        /// and autoscaling to them would stretch the screen past its host.
-        /// </summary>
-        protected override void ScaleControl(SizeF factor, BoundsSpecified specified)
-        {
-        }
-
-        protected override bool ScaleChildren { get { return false; } }
 
         private void InitializeComponent()
         {

@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.Windows.Forms;
 using Lanvoza.Core;
+using Lanvoza.WinForms.Controls;
 
 namespace Lanvoza.WinForms.Popups
 {
@@ -8,7 +9,7 @@ namespace Lanvoza.WinForms.Popups
     /// Base of the small pick-one popups: a tool window with a caption and no buttons; the popup
     /// closes itself when an item is picked.
     /// </summary>
-    public class frmBasePopup : Form
+    public class frmBasePopup : miForm
     {
         protected ILocalize Localized { get { return MessageBoard.Localized; } }
 
@@ -16,16 +17,6 @@ namespace Lanvoza.WinForms.Popups
         {
             InitializeComponent();
         }
-
-        /// <summary>
-        /// Keeps the designer's pixel layout: under Mono a stand-in for Segoe UI has other metrics,
-        /// and autoscaling to them would stretch the screen past its host.
-        /// </summary>
-        protected override void ScaleControl(SizeF factor, BoundsSpecified specified)
-        {
-        }
-
-        protected override bool ScaleChildren { get { return false; } }
 
         private void InitializeComponent()
         {

@@ -79,18 +79,9 @@ namespace Lanvoza.WinForms.Popups
             opt.TextAlign = ContentAlignment.MiddleCenter;
             opt.Tag = iconName;
 
-            string filename = MessageBoard.FileManager.UserCachePath() + iconName;
-            if (MessageBoard.FileManager.FileExists(filename))
-            {
-                // Resizing into a new bitmap releases the file (as fragStudents does for photos).
-                Bitmap raw = (Bitmap)Image.FromFile(filename);
-                opt.Image = MiControls.ResizeImage(raw, ICON_SIZE, ICON_SIZE);
-                raw.Dispose();
-            }
-            else
-            {
+            opt.Image = MiControls.LoadPicture(MessageBoard.FileManager.UserCachePath() + iconName, ICON_SIZE, ICON_SIZE);
+            if (opt.Image == null)
                 opt.Text = iconName;
-            }
 
             opt.Checked = (iconName == Behaviour.IconName);
             opt.CheckedChanged += new EventHandler(icon_CheckedChanged);
