@@ -1,5 +1,5 @@
 // Stand-in for the school's server: answers Lanvoza's WebService on this machine from the sample
-// school in school.json (wire protocol: notes/CONTRACT.md). It is not the school's real server.
+// school in school.json (wire protocol: src/Core/WebService.cs). It is not the school's real server.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
