@@ -99,6 +99,8 @@ namespace Lanvoza.WinForms
 
         private bool _isSyncing;
         private bool _isSyncPending;
+        // what came down in syncs that refreshed no screen, handed on at the next that does
+        private SyncFlags _unshownFlags;
 
         public void PerformSyncData()
         {
@@ -148,9 +150,12 @@ namespace Lanvoza.WinForms
             SyncFlags flags = await new WebService(MessageBoard.Settings.LastSchoolIdentifier).Execute(parameters, null, true);
             if (flags != SyncFlags.Failed && flags != SyncFlags.WrongUserType)
             {
-                flags |= await FileTransferItem.DownloadQueued();
+                _unshownFlags |= flags | await FileTransferItem.DownloadQueued();
                 if (refreshViews)
-                    RefreshViews(flags);
+                {
+                    RefreshViews(_unshownFlags);
+                    _unshownFlags = SyncFlags.None;
+                }
             }
 
             _isSyncing = false;
