@@ -28,7 +28,7 @@ namespace Lanvoza.WinForms.Popups
         private void frm_Load(object sender, EventArgs e)
         {
             Text = _kind;
-            lblQuestion.Text = String.Format(Localized.Item("Confirm.Delete"), _kind);
+            lblQuestion.Text = Localized.Item("Confirm.Delete");
             lblItem.Text = _itemText;
             btnYes.Text = Localized.Item("Yes");
             btnNo.Text = Localized.Item("No");
