@@ -415,7 +415,7 @@ namespace Lanvoza.Core
       Student row;
       int IDcolumn;
 
-	  string sql = $"select ID from tblStudent where 0"; // tblStudent keeps no InSync: no row waits
+	  string sql = $"select ID from tblStudent where InSync != 1";
 	  statement = mgr.CreateStatement(sql);
       if (statement != null) {
         statement.Open();

@@ -353,7 +353,7 @@ namespace Lanvoza.Core {
             {
                 return KeyType.String;
             }
-            if (objectName == "Staff" || objectName == "Student")
+            if (objectName == "Staff")
             {
                 return KeyType.Int;
             }

@@ -76,7 +76,6 @@ namespace Lanvoza.WinForms
         private static readonly KeyValuePair<string, Func<List<IExportData>>>[] Exporters =
         {
             Exporter("tblStaff", Staff.AllDataForUpload),
-            Exporter("tblStudent", Student.AllDataForUpload),
             Exporter("tblStudentNotes", StudentNotes.AllDataForUpload),
             Exporter("tblLessonPlan", LessonPlan.AllDataForUpload),
             Exporter("tblHomework", Homework.AllDataForUpload),
