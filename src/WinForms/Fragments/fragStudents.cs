@@ -402,10 +402,10 @@ namespace Lanvoza.WinForms.Fragments
 		// ---
 		void PopulateComments ()
 			{
+			lblCommentName.Text = string.Format (Localized.Item("studentNotes.description"), _student.FullAndPreferredName);
 			if (_student.HasNotes)
 				{
 				StringBuilder body = new StringBuilder (1500);
-				lblCommentName.Text = string.Format (Localized.Item("studentNotes.description"), _student.FullAndPreferredName);
 				btnCommentAdd.Enabled = true;
 				// --- populate comments
 				List<StudentNotes> noteList = StudentNotes.ListOfCommentsForStudent (_student.ID);
