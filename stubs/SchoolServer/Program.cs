@@ -206,7 +206,9 @@ namespace SchoolServer
         }
 
         // The school's rows for this user, in the data file's table order, then the User rows of
-        // the staff and students sent, then the awards other teachers uploaded.
+        // the staff and students sent, then the awards other teachers uploaded. Beside the user's
+        // own, the Class and Staff rows that the program looks names up in go too: a workload
+        // row's class and creator, an assignment's creator and an award's creator.
         static List<JObject> RowsFor(JObject data, JObject store, User user)
         {
             var classes = new HashSet<int>();
@@ -222,6 +224,21 @@ namespace SchoolServer
                 classes.UnionWith(Rows(data, "StudentClasses").Where(r => students.Contains(Int(r, "StudentID"))).Select(r => Int(r, "ClassID")));
             }
             var addresses = new HashSet<int>(Rows(data, "Student").Where(r => students.Contains(Int(r, "ID"))).Select(r => Int(r, "AddressID")));
+            var awards = new List<JObject>();
+            if (user.IsTeacher && store["tables"]?["tblBehaviour"] is JObject stored)
+                foreach (var p in stored.Properties())
+                {
+                    var r = (JObject)p.Value;
+                    if (Int(r, "_by") == user.ID || (string)r["ACTION"] == "D") continue;
+                    JObject row = Copy("Behaviour", r);
+                    row.Remove("ACTION");
+                    if (row["CreatorID"] == null) row["CreatorID"] = r["_by"];
+                    awards.Add(row);
+                }
+            var work = Rows(data, "HomeworkLoad").Concat(Rows(data, "AssignmentLoad")).Where(r => students.Contains(Int(r, "StudentID"))).ToList();
+            var named = new HashSet<int>(work.Select(r => Int(r, "ClassID")));
+            var staff = new HashSet<int>(work.Concat(Rows(data, "Assignment").Where(r => classes.Contains(Int(r, "ClassID")))).Concat(awards).Select(r => Int(r, "CreatorID")));
+            if (user.IsTeacher) staff.Add(user.ID);
 
             var result = new List<JObject>();
             var users = new List<JObject>();
@@ -231,9 +248,10 @@ namespace SchoolServer
                     bool keep;
                     switch (table.Name)
                     {
-                        case "Staff": keep = user.IsTeacher && Int(r, "ID") == user.ID; break;
+                        case "Staff": keep = staff.Contains(Int(r, "ID")); break;
                         case "TimeTable": keep = user.IsTeacher && Int(r, "StaffID") == user.ID; break;
-                        case "Class": keep = classes.Contains(Int(r, "ID")); break;
+                        case "Class": keep = classes.Contains(Int(r, "ID")) || named.Contains(Int(r, "ID")); break;
+                        case "Assignment": keep = classes.Contains(Int(r, "ClassID")); break;
                         case "StudentClasses": keep = classes.Contains(Int(r, "ClassID")) && students.Contains(Int(r, "StudentID")); break;
                         case "Student": keep = students.Contains(Int(r, "ID")); break;
                         case "Address": keep = addresses.Contains(Int(r, "ID")); break;
@@ -258,17 +276,7 @@ namespace SchoolServer
                     result.Add(row);
                 }
             result.AddRange(users);
-
-            if (user.IsTeacher && store["tables"]?["tblBehaviour"] is JObject awards)
-                foreach (var p in awards.Properties())
-                {
-                    var r = (JObject)p.Value;
-                    if (Int(r, "_by") == user.ID || (string)r["ACTION"] == "D") continue;
-                    JObject row = Copy("Behaviour", r);
-                    row.Remove("ACTION");
-                    if (row["CreatorID"] == null) row["CreatorID"] = r["_by"];
-                    result.Add(row);
-                }
+            result.AddRange(awards);
             return result;
         }
 

@@ -75,9 +75,12 @@ namespace Lanvoza.Tests
                 // the screen syncs after an add as after an edit
                 Until(() => Note(3).InSync == SyncState.OK);
 
-                // another student's notes are not his
+                // another student's notes are not his; the title and the workload are hers
                 Click(classes.Cell(0, 1));
                 Assert.False(edit.Visible);
+                Assert.Equal("Notes on Amelia Smith", Find<Label>(frm, "lblCommentName").Text);
+                Workload homework = ((cellWorkload)Find<miList>(frm, "lvuWorkload").Cell(0, 0)).workload;
+                Assert.Equal("Castles worksheet: Year 7 History, Tom Baker", $"{homework.Task}: {homework.SubjectName}, {homework.CreatorName}");
                 Click(classes.Cell(0, 0));
                 string[] listed = null;
                 Answer(edit.PerformClick, f =>
