@@ -84,8 +84,8 @@ namespace Lanvoza.Core
                 {
                     creatorUser = new User();
                     creatorUser.LoadData(_creatorID);
-                    // Students, teachers and admins are all shown as "Me", and other types as
-                    // "???".
+                    // Students are shown as "Me", teachers and admins by their staff name, and
+                    // other types as "???".
                     switch (creatorUser.UserType)
                     {
                         case UserType.Student:
@@ -93,7 +93,9 @@ namespace Lanvoza.Core
                             break;
                         case UserType.Teacher:
                         case UserType.Admin:
-                            _creatorName = Localized.Item("Me");
+                            Staff staff = new Staff();
+                            staff.LoadData(_creatorID);
+                            _creatorName = staff.NameForStudent;
                             break;
                         default:
                             _creatorName = "???";

@@ -175,6 +175,14 @@ namespace Lanvoza.Tests
                 Assert.Empty(lvu.DataSets);
                 Assert.Equal("1", Text("select IsDeleted from tblAssignment where ID = '" + added.ID + "'"));
                 Assert.Equal("", Find<Control>(right.pnl, "lblTask").Text);
+
+                // one set by another teacher is shown by her name for students, not as "Me"
+                TestDb.Import("{ObjectName:'Staff',ACTION:'A',ID:103,FirstName:'Lucy',LastName:'Chen'}");
+                TestDb.Import("{ObjectName:'User',ID:103,UserType:2}");
+                TestDb.Import("{ObjectName:'Assignment',ACTION:'A',ID:'A3',Task:'Rock cycle model',ClassID:12,CreatorID:103,ForStudents:'1',StartedStudents:'1',CompletedStudents:''}");
+                diary.RefreshDataSet(SyncFlags.Assignments);
+                Click(lvu.Cell(0, 0));
+                Assert.StartsWith("Created by Lucy Chen", Find<Control>(right.pnl, "lblAuthor").Text);
             });
         }
     }
