@@ -171,21 +171,18 @@ namespace Lanvoza.Core
             {
                 int hrsMins;
                 int remMins;
-                // The HHMM difference is split into hundreds as hours and the remainder as
-                // minutes. For example, ForTime 900 to 1030 gives 130, so Duration becomes 60 + 30
-                // = 90.
-                int diff = value - ForTime;
-                hrsMins = (diff / 100) * 60;
-                remMins = diff % 100;
+                // Hours and minutes are subtracted apart. For example, ForTime 930 to 1010 gives
+                // 60 - 20, so Duration becomes 40.
+                hrsMins = (value / 100 - ForTime / 100) * 60;
+                remMins = value % 100 - ForTime % 100;
                 Duration = hrsMins + remMins;
             }
             get
             {
-                // Converts minutes back to HHMM and adds them to ForTime, e.g. 900 with Duration
-                // 90 gives 900 + 100 + 30 = 1030.
-                int hrsMins = (Duration / 60) * 100;
-                int remMins = Duration % 60;
-                int res = ForTime + hrsMins + (int)remMins;
+                // Adds Duration to ForTime in minutes and converts back to HHMM, e.g. 930 with
+                // Duration 45 gives 570 + 45 = 615 minutes, which is 1015.
+                int mins = (ForTime / 100) * 60 + ForTime % 100 + Duration;
+                int res = (mins / 60) * 100 + mins % 60;
                 // Past midnight the value wraps, e.g. 2300 plus 120 minutes gives 2500, which is
                 // returned as 100.
                 if (res >= 2400)
@@ -746,6 +743,7 @@ namespace Lanvoza.Core
             // Set before saving because SaveData keeps a New state. With OK here, the imported row
             // is stored as OK, not as New or Required.
             this.InSync = SyncState.OK;
+            this.ClassID = sanitizeInt(row, "ClassID");
             this.ForStudents = sanitizeString(row, "ForStudents");
             this.SaveData(SyncState.OK);
         }
@@ -934,6 +932,7 @@ namespace Lanvoza.Core
             stmt.Open();
             stmt.ReadRow();
             count = stmt.ColumnInt(0);
+            stmt.Close();
             if (count > 500)
             {
                 fromDate = MessageBoard.CurrentDate.AddDays(-10);

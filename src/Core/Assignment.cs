@@ -487,6 +487,7 @@ namespace Lanvoza.Core
                 // Due is sent date-only; CreatedOn keeps its time.
                 jsonItem.Add("Due", Due.formatAnsiDate());
                 jsonItem.Add("Started", nullifyDateTime(Started));
+                jsonItem.Add("Completed", nullifyDateTime(Completed));
 				//
 				jsonItem.Add("CreatorID", CreatorID);
 				jsonItem.Add("CreatedOn", CreatedOn.formatAnsiDateTime());

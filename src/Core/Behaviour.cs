@@ -466,7 +466,7 @@ namespace Lanvoza.Core
 			SQL.AppendLine("from tblStudentClasses sc");
 			SQL.AppendLine("join tblStudent s on sc.StudentID = s.ID");
 			SQL.AppendLine("join tblClass c on sc.ClassID = c.ID");
-			SQL.AppendLine("left join (select ForStudents,count(*) as Awards from tblBehaviour where coalesce(IsDeleted,0) = 0 group by ForStudents) t on t.ForStudents like ('%'+s.ID+'%')");
+			SQL.AppendLine("left join (select s2.ID as StudentID,count(*) as Awards from tblStudent s2 join tblBehaviour b on ','||b.ForStudents||',' like '%,'||s2.ID||',%' where coalesce(b.IsDeleted,0) = 0 group by s2.ID) t on t.StudentID = s.ID");
 			SQL.Append("order by c.ClassName, s.LastName, s.FirstName");
 			//
 			return GroupList(SQL.ToString());
@@ -477,7 +477,7 @@ namespace Lanvoza.Core
 			//
 			SQL.AppendLine("select s.ID, s.YearLevel, t.Awards, s.YearLevel");
 			SQL.AppendLine("from tblStudent s");
-			SQL.AppendLine("left join (select ForStudents,count(*) as Awards from tblBehaviour where coalesce(IsDeleted,0) = 0 group by ForStudents) t on t.ForStudents like ('%'+s.ID+'%')");
+			SQL.AppendLine("left join (select s2.ID as StudentID,count(*) as Awards from tblStudent s2 join tblBehaviour b on ','||b.ForStudents||',' like '%,'||s2.ID||',%' where coalesce(b.IsDeleted,0) = 0 group by s2.ID) t on t.StudentID = s.ID");
 			SQL.Append("order by s.YearLevel, s.LastName, s.FirstName");
 			//
 			return GroupList(SQL.ToString());
@@ -489,7 +489,7 @@ namespace Lanvoza.Core
 			//
 			SQL.AppendLine("select s.ID, substr(s.LastName,1,1), t.Awards, hex(substr(s.LastName,1,1))");
 			SQL.AppendLine("from tblStudent s");
-			SQL.AppendLine("left join (select ForStudents,count(*) as Awards from tblBehaviour where coalesce(IsDeleted,0) = 0 group by ForStudents) t on t.ForStudents like ('%'+s.ID+'%')");
+			SQL.AppendLine("left join (select s2.ID as StudentID,count(*) as Awards from tblStudent s2 join tblBehaviour b on ','||b.ForStudents||',' like '%,'||s2.ID||',%' where coalesce(b.IsDeleted,0) = 0 group by s2.ID) t on t.StudentID = s.ID");
 			SQL.Append("order by s.LastName, s.FirstName");
 			//
 			return GroupList(SQL.ToString());

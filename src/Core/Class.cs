@@ -59,8 +59,8 @@ namespace Lanvoza.Core
 			IDataStatement statement;
 
 			StringBuilder sb = new StringBuilder(80);
-			// IsDeleted is written only by the insert. The update sets ClassCode and ClassName
-			// alone, so for an existing row IsDeleted keeps its stored value.
+			// The insert and the update both write IsDeleted, so a class deleted on the server
+			// leaves the lists.
 			if (IsNew)
 			{
 				sb.Append("insert into tblClass (ID, IsDeleted,");
@@ -70,7 +70,7 @@ namespace Lanvoza.Core
 			else
 			{
 				sb.Append("update tblClass set ");
-				sb.Append("ClassCode = ?,ClassName = ?");
+				sb.Append("ClassCode = ?,ClassName = ?,IsDeleted = ?");
 				sb.Append("  where ID = ?");
 			}
 			statement = dataManager.CreateStatement(sb.ToString());
@@ -85,6 +85,7 @@ namespace Lanvoza.Core
 				statement.AddParameterWithString(ClassName);
 				if (!IsNew)
 				{
+					statement.AddParameterWithBool(IsDeleted);
 					statement.AddParameterWithInt(ID);
 				}
 				statement.ExecuteNonQuery();
@@ -183,6 +184,7 @@ namespace Lanvoza.Core
                 instance.LoadData(statement.ColumnInt(0));
                 list.Add(instance);
             }
+            statement.Close();
             return list;
         }
 

@@ -418,7 +418,7 @@ namespace Lanvoza.Core
       // The key ends in "~" plus the student ID, so two students with the same name stay in
       // separate groups. Commas wrap both sides so only whole IDs match: ForStudents "3,12,40"
       // matches student 12 but not 1 or 2.
-      string _sql = @"select h.ID, upper(s.LastName)||', '||s.FirstName||'~'||s.ID from tblStudent s join tblHomework h on like('%,'||s.ID||',%',','||h.ForStudents||',')>0 where coalesce(IsDeleted, 0) = 0 order by s.LastName, s.FirstName, h.Due DESC";
+      string _sql = @"select h.ID, upper(s.LastName)||', '||s.FirstName||'~'||s.ID from tblStudent s join tblHomework h on like('%,'||s.ID||',%',','||h.ForStudents||',')>0 where coalesce(IsDeleted, 0) = 0 order by s.LastName, s.FirstName, s.ID, h.Due DESC";
       return HomeworkList(_sql, false);
     }
 

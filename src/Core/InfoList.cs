@@ -102,6 +102,7 @@ namespace Lanvoza.Core
           if (action == "D" )
           {
               dataManager.DeleteRecord(id, "tblInfoList");
+              return;
           }
           else
           {

@@ -132,7 +132,7 @@ namespace Lanvoza.Core
                 _creatorKey = value;
                 _creatorName = null;
 
-                if(_creatorKey == ID)
+                if(_creatorKey == MessageBoard.CurrentUser.UserKey)
 				{
                     _creatorName = MessageBoard.CurrentTeacher.PreferredOrFirstName;
                 }
@@ -233,7 +233,7 @@ namespace Lanvoza.Core
                 sql.Append(
                     " values (?, ?,?,?, ?,?,?,?, ?,0, ?,?)");
 
-                CreatedOn = DateTime.Now;
+                if (!CreatedOn.IsSomething()) CreatedOn = DateTime.Now;
             }
             else
             {
@@ -548,6 +548,7 @@ namespace Lanvoza.Core
                 row.Add("Body", Body);
                 row.Add("CreatorKey", CreatorKey);
                 row.Add("CreatedOn", CreatedOn.formatAnsiDateTime());
+                row.Add("ReadAt", nullifyDateTime(ReadAt));
                 row.Add("IsParentOnly", IsParentOnly);
                 row.Add("StudentID", StudentID);
                 row.Add("ForStudents", ForStudents);

@@ -161,6 +161,7 @@ namespace Lanvoza.Core
                 statement = dataManager.CreateStatement("select s.ID,s.TimeTableID from tblStudentClasses sc " +
                     "join tblStudent s on sc.StudentID = s.ID where sc.ClassID = ? order by s.LastName,s.FirstName");
                 statement.AddParameterWithInt(this.ClassID);
+                statement.Open();
 
                 while (statement.ReadRow() == true)
                 {
@@ -178,6 +179,7 @@ namespace Lanvoza.Core
                 statement = dataManager.CreateStatement("select a.ID from tblRollAttendee a " +
                     "join tblStudent s on a.StudentID = s.ID where a.RollAttendanceID = ? order by s.LastName,s.FirstName");
                 statement.AddParameterWithString(this.ID);
+                statement.Open();
                 while (statement.ReadRow() == true)
                 {
                     attendeeID = statement.ColumnString(0);

@@ -96,6 +96,7 @@ namespace Lanvoza.Core
                 db.Execute(TablePageElement());
                 db.Execute(TablePageFonts());
                 db.Execute(TablePageColors());
+                db.Execute(TablePageValues());
 
                 // This is the only place an upgrade writes the version. Steps 24 and 25 fall
                 // through into this block, so a database starting at 24, 25 or 26 ends at

@@ -331,6 +331,7 @@ namespace Lanvoza.Core
           workload.IsExpanded = false;
           result.Add(workload);
         }
+        statement.Close();
       }
       return result;
     }

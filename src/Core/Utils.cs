@@ -309,6 +309,7 @@ namespace Lanvoza.Core
             {
                 items[0] = "";
             }
+            date = new DateTime(date.Year, date.Month, 1);
             for (int i = 1; i <= days; i++)
             {
                 items[i - index] = date.ToString("ddd d") + daySuffix(i);

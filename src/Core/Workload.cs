@@ -141,11 +141,11 @@ namespace Lanvoza.Core
 			}
 		}
 		/// <summary>
-		/// Only a fresh ID is assigned here. SaveData inserts only when IsNew is already true;
-		/// otherwise it updates by this ID.
+		/// A fresh ID is assigned and the row is inserted under it.
 		/// </summary>
 		public void SaveNew() {
 			this.ID = Utils.NewID();
+			this.IsNew = true;
 			SaveData();
 		}
 		public void SaveData()

@@ -78,6 +78,15 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void EachFilterFlagsEveryStudentANoteNamesOnce()
+        {
+            TestDb.Import("{ObjectName:'Behaviour',ACTION:'A',ID:'b1',Comment:'Team work',StudentID:'100,101'}");
+            TestDb.Import("{ObjectName:'Behaviour',ACTION:'A',ID:'b2',Comment:'Tidy desk',StudentID:'100'}");
+            foreach (var groups in new[] { Behaviour.ListMyClasses(), Behaviour.ListYearLevels(), Behaviour.ListWholeSchool() })
+                Assert.Equal(new[] { "100 True", "101 True" }, groups.SelectMany(g => g.Items).Select(s => s.ID + " " + s.HasAwards).OrderBy(t => t));
+        }
+
+        [Fact]
         public void ARollMarkedSavesOneAttendeeRowPerStudentWithItsTick()
         {
             typeof(fragStudents).GetField("_rollDate", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(_students, Monday);

@@ -23,12 +23,17 @@ namespace Lanvoza.Tests
                 Schema.OpenDatabase(dm, MessageBoard.FileManager, file);
                 Assert.Equal(27, dm.ExecuteValue("select DatabaseVersion from tblSystem"));
                 dm.Execute("insert into tblClass (ID,ClassCode,ClassName,IsDeleted) values (1,'7A','Maths',0)");
+                // back to version 26, which had none of the page tables: the upgrade adds them all
+                foreach (string table in new[] { "Page", "PageElement", "PageFonts", "PageColors", "PageValues" })
+                    dm.Execute("drop table tbl" + table);
+                dm.Execute("update tblSystem set DatabaseVersion = 26");
                 dm.CloseDatabase();
 
                 Schema.OpenDatabase(dm, MessageBoard.FileManager, file);
                 Assert.Equal(1, dm.ExecuteValue("select count(*) from tblSystem"));
                 Assert.Equal(27, dm.ExecuteValue("select DatabaseVersion from tblSystem"));
                 Assert.Equal("Maths", dm.ExecuteText("select ClassName from tblClass where ID = 1"));
+                Assert.Equal(0, dm.ExecuteValue("select count(*) from tblPageValues"));
                 dm.CloseDatabase();
             }
         }
@@ -71,6 +76,52 @@ namespace Lanvoza.Tests
 
                 MessageBoard.CurrentDate = wednesday;
                 Assert.Equal(900, Class.SubjectListForToday().Single().Value);
+
+                // updates keep the fields they carry; a class deleted on the server leaves the lists
+                TestDb.Import("{ObjectName:'Appointment',ACTION:'A',ID:'ap1',ForDate:'2025-03-12',ForTime:930,Duration:45,ClassID:10,ForStudents:'100'}");
+                var appointment = new Appointment();
+                appointment.LoadData("ap1");
+                Assert.Equal(10, appointment.ClassID);
+                MessageBoard.CurrentUser.UserKey = "ann";
+                TestDb.Import("{ObjectName:'Note',ACTION:'A',ID:'n1',Title:'Trip',CreatorKey:'ann',CreatedOn:'2025-03-01 08:30:00'}");
+                var note = new Note();
+                note.LoadData("n1");
+                Assert.Equal(new DateTime(2025, 3, 1, 8, 30, 0), note.CreatedOn);
+                Assert.Equal("Ann", note.CreatorName);
+                TestDb.Import("{ObjectName:'Class',ACTION:'U',ID:10,ClassCode:'7A',ClassName:'Maths 7A',IsDeleted:true}");
+                Assert.Empty(Class.SubjectList());
+
+                // two students of one name keep one group each, in due order
+                TestDb.Import("{ObjectName:'Student',ACTION:'A',ID:102,FirstName:'Bea',LastName:'Cole'}");
+                string[] homework = { "h1',Due:'2025-03-10',ForStudents:'100", "h2',Due:'2025-03-11',ForStudents:'102", "h3',Due:'2025-03-12',ForStudents:'100" };
+                foreach (string h in homework)
+                    TestDb.Import("{ObjectName:'Homework',ACTION:'A',ClassID:10,ID:'" + h + "'}");
+                Assert.Equal(new[] { "h3 h1", "h2" }, Homework.StudentHomework().Select(g => string.Join(" ", g.Items.Select(i => i.ID))));
+            }
+        }
+
+        [Fact]
+        public void TimesAndDaysCarryAndUploadRowsSendEveryDate()
+        {
+            using (var db = new TestDb())
+            {
+                db.OpenUserDatabase();
+                var appointment = new Appointment { ForTime = 930, Duration = 45 };
+                Assert.Equal(1015, appointment.EndTime);
+                appointment.EndTime = 1010;
+                Assert.Equal(40, appointment.Duration);
+                Assert.Equal("Sat 1st", Utils.ListOfDaysWithSuffixes(new DateTime(2025, 3, 12))[0]);
+
+                var assignment = new Assignment();
+                assignment.LoadNew();
+                assignment.Completed = new DateTime(2025, 3, 12, 14, 0, 0);
+                Assert.Equal("2025-03-12 14:00:00", assignment.JSONRow()["Completed"]);
+                var note = new Note();
+                note.LoadNew();
+                note.SaveData();
+                note.MarkAsRead();
+                note.LoadData(note.ID);
+                Assert.Equal(note.ReadAt.formatAnsiDateTime(), note.JSONRow()["ReadAt"]);
             }
         }
 
