@@ -106,6 +106,7 @@ namespace Lanvoza.Core
                         sb.Append(" ");
                     }
                     sb.Append(Postcode);
+                    showSpace = true;
                 }
                 if (showSpace)
                 {

@@ -256,8 +256,10 @@ namespace Lanvoza.Core
                 {
                     throw new Exception(e.Message);
                 }
-
-                statement.Close();
+                finally
+                {
+                    statement.Close();
+                }
                 IsNew = false;
 
                 // Update the working copy since this has now successfully saved to the database

@@ -106,8 +106,9 @@ namespace Lanvoza.Core
                     statement.ExecuteNonQuery();
                 } catch( Exception e ) {
                     throw new Exception(e.Message);
+                } finally {
+                    statement.Close();
                 }
-                statement.Close();
                 // Cleared only after a successful execute. A second SaveData then updates the row
                 // rather than inserting a duplicate ID.
                 IsNew = false;

@@ -97,8 +97,9 @@ namespace Lanvoza.Core
                     statement.ExecuteNonQuery();
                 } catch( Exception e ) {
                     throw new Exception(e.Message);
+                } finally {
+                    statement.Close();
                 }
-                statement.Close();
                 IsNew = false;
             }
         }

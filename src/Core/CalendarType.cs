@@ -207,6 +207,7 @@ namespace Lanvoza.Core
                 statement.AddParameterWithBool(IsSelected);
                 statement.AddParameterWithString(ID);
                 statement.ExecuteNonQuery();
+                statement.Close();
             }
         }
 

@@ -213,7 +213,10 @@ namespace Lanvoza.Core
                 {
                     throw new Exception(ex.Message);
                 }
-                statement.Close();
+                finally
+                {
+                    statement.Close();
+                }
                 this.IsNew = false;
                 SaveState();
             }

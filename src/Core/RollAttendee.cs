@@ -207,12 +207,14 @@ namespace Lanvoza.Core
         {
           statement.ExecuteNonQuery();
         }
-        catch(Exception ex)
+        catch(Exception)
         {
-          throw new Exception(ex.Message);
+          throw;
         }
-        
-        statement.Close();
+        finally
+        {
+          statement.Close();
+        }
         // Any later save of this object runs as an update.
         this.IsNew = false;
       }

@@ -217,10 +217,12 @@ namespace Lanvoza.Core
         try {
 			statement.ExecuteNonQuery();
         }
-        catch(Exception e) {
-          throw e;
+        catch(Exception) {
+          throw;
         }
-        statement.Close();
+        finally {
+          statement.Close();
+        }
         IsNew = false;
         SaveState();
       }

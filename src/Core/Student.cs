@@ -348,6 +348,7 @@ namespace Lanvoza.Core
 		statement.ReadRow();
 		first = statement.ColumnString(0);
 		last = statement.ColumnString(1);
+		statement.Close();
 		result = Utils.FullAndPreferredName(first, null, last);
       }
       return result;

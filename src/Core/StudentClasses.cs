@@ -88,7 +88,10 @@ namespace Lanvoza.Core
         {
           throw new Exception(e.Message);
         }
-        dbCmd.Close();
+        finally
+        {
+          dbCmd.Close();
+        }
         IsNew = false;
       }
     }

@@ -151,11 +151,14 @@ namespace Lanvoza.Core
         {
           dbCmd.ExecuteNonQuery();
         }
-        catch (Exception e)
+        catch (Exception)
         {
-          throw new Exception(e.Message);
+          throw;
         }
-        dbCmd.Close();
+        finally
+        {
+          dbCmd.Close();
+        }
         IsNew = false;
         SaveState();
       }

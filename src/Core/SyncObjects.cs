@@ -341,8 +341,8 @@ namespace Lanvoza.Core {
                             if (AppConstants.Testing) Debugger.Break();
                             break;
                     }
-                    cmd.ExecuteNonQuery();
-                    cmd.Close();
+                    try { cmd.ExecuteNonQuery(); }
+                    finally { cmd.Close(); }
                     break;
             }
 

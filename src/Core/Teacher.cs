@@ -56,7 +56,7 @@ namespace Lanvoza.Core
       sql.Append(" from tblTimetable tt");
       sql.Append(" join tblClass c on tt.ClassID = c.ID");
       sql.Append(" join tblStaff s on c.TeacherID = s.ID");
-      sql.Append(" order by s.LastName,s.FirstName, tt.Subject");
+      sql.Append(" order by s.LastName,s.FirstName,c.TeacherID, tt.Subject");
       dbCmd = mgr.CreateStatement(sql.ToString());
       lastStaffID = -999;
       if (dbCmd != null)

@@ -191,12 +191,14 @@ namespace Lanvoza.Core
 				{
 					aStatement.ExecuteNonQuery();
 				}
-				catch (Exception e)
+				catch (Exception)
 				{
-					throw new Exception(e.Message);
+					throw;
 				}
-
-				aStatement.Close();
+				finally
+				{
+					aStatement.Close();
+				}
 				//
 				IsNew = false;
 			}
