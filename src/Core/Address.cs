@@ -119,10 +119,6 @@ namespace Lanvoza.Core
                 }
                 if (Country.IsSomething())
                 {
-                    if (State.IsSomething())
-                    {
-                        sb.Append(" ");
-                    }
                     sb.Append(Country);
                 }
                 return sb.ToString();

@@ -595,7 +595,10 @@ namespace Lanvoza.Core
                 {
                     throw e;
                 }
-                stmt.Close();
+                finally
+                {
+                    stmt.Close();
+                }
                 // After a successful write the next save becomes an update, and the snapshot
                 // resets so IsDirty is false.
                 this.IsNew = false;

@@ -247,12 +247,14 @@ namespace Lanvoza.Core
 				{
 					aStatement.ExecuteNonQuery();
 				}
-				catch (Exception e)
+				catch (Exception)
 				{
-					throw new Exception(e.Message);
+					throw;
 				}
-
-				aStatement.Close();
+				finally
+				{
+					aStatement.Close();
+				}
 				//
 				IsNew = false;
 				//
@@ -286,6 +288,7 @@ namespace Lanvoza.Core
 			Comment = dataManager.Clone(zComment);
 			IconName = dataManager.Clone(zIconName);
             IsNegative = zIsNegative;
+			ForStudents = dataManager.Clone(zForStudents);
 		}
 		/// <summary>
 		/// True only with at least one student, a non-empty comment, and a comment changed since

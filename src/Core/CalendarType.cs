@@ -185,10 +185,11 @@ namespace Lanvoza.Core
 
                 try {
                     statement.ExecuteNonQuery();
-                } catch( Exception e ) {
-                    throw new Exception(e.Message);
+                } catch( Exception ) {
+                    throw;
+                } finally {
+                    statement.Close();
                 }
-                statement.Close();
                 IsNew = false;
             }
         }

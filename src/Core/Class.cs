@@ -87,8 +87,8 @@ namespace Lanvoza.Core
 				{
 					statement.AddParameterWithInt(ID);
 				}
-				statement.ExecuteNonQuery();
-				statement.Close();
+				try { statement.ExecuteNonQuery(); }
+				finally { statement.Close(); }
 				IsNew = false;
 			}
 		}

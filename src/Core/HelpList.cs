@@ -110,12 +110,14 @@ namespace Lanvoza.Core
         {
           _stmt.ExecuteNonQuery();
         }
-        catch (Exception e)
+        catch (Exception)
         {
-          throw new Exception(e.Message); 
+          throw;
         }
-
-        _stmt.Close();
+        finally
+        {
+          _stmt.Close();
+        }
 
         IsNew = false;
       }

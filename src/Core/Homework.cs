@@ -295,8 +295,10 @@ namespace Lanvoza.Core
 				{
 					throw ex;
 				}
-
-				_stmt.Close();
+				finally
+				{
+					_stmt.Close();
+				}
 
 				IsNew = false;
 

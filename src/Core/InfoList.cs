@@ -88,7 +88,10 @@ namespace Lanvoza.Core
               {
                   throw new Exception(ex.Message);
               }
-              statement.Close();
+              finally
+              {
+                  statement.Close();
+              }
               IsNew = false;
           }
       }

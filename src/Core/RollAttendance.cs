@@ -250,8 +250,10 @@ namespace Lanvoza.Core
             // Callers receive a plain Exception that carries only the database error message.
             throw new Exception(ex.Message);
           }
-          
-          statement.Close();
+          finally
+          {
+            statement.Close();
+          }
           // Any later save of this object runs as an update.
           this.IsNew = false;
         }

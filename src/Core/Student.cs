@@ -277,10 +277,12 @@ namespace Lanvoza.Core
 		  try {
 		    statement.ExecuteNonQuery();
 		  }	
-		  catch(Exception e) {
-		    throw e;
-		  }   
-          statement.Close();
+		  catch(Exception) {
+		    throw;
+		  }
+		  finally {
+		    statement.Close();
+		  }
           IsNew = false;
       }
     }

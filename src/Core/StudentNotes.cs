@@ -373,7 +373,7 @@ namespace Lanvoza.Core
       sql.AppendLine("join tblStudent s on sc.StudentID = s.ID");
       sql.AppendLine("join tblClass c on sc.ClassID = c.ID");
       sql.AppendLine("left join (select StudentID,count(*) as NoteCount from tblStudentNotes where coalesce(IsDeleted,0) = 0 group by StudentID) t on sc.StudentID = t.StudentID");
-      sql.Append("order by c.ClassName, s.LastName, s.FirstName");
+      sql.Append("order by c.ClassName, c.ID, s.LastName, s.FirstName");
       dbCmd = mgr.CreateStatement(sql.ToString());
       if (dbCmd != null)
       {

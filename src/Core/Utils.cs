@@ -510,7 +510,7 @@ namespace Lanvoza.Core
                 if (thousands > 1000)
                 {
                     // Measuring in MB - one significant figure
-                    mb = ((thousands + 500) / 1024);
+                    mb = thousands / 1024f;
                     value = string.Format("{0:#.#}{1}{2}", mb, translate.Item("Mb"), msgCopy);
                 }
                 else
