@@ -119,6 +119,10 @@ namespace Lanvoza.Core
                 }
                 if (Country.IsSomething())
                 {
+                    if (State.IsSomething())
+                    {
+                        sb.Append(" ");
+                    }
                     sb.Append(Country);
                 }
                 return sb.ToString();
