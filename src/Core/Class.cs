@@ -88,8 +88,8 @@ namespace Lanvoza.Core
 					statement.AddParameterWithBool(IsDeleted);
 					statement.AddParameterWithInt(ID);
 				}
-				statement.ExecuteNonQuery();
-				statement.Close();
+				try { statement.ExecuteNonQuery(); }
+				finally { statement.Close(); }
 				IsNew = false;
 			}
 		}

@@ -277,10 +277,12 @@ namespace Lanvoza.Core
 		  try {
 		    statement.ExecuteNonQuery();
 		  }	
-		  catch(Exception e) {
-		    throw e;
-		  }   
-          statement.Close();
+		  catch(Exception) {
+		    throw;
+		  }
+		  finally {
+		    statement.Close();
+		  }
           IsNew = false;
       }
     }
@@ -349,6 +351,7 @@ namespace Lanvoza.Core
 		statement.ReadRow();
 		first = statement.ColumnString(0);
 		last = statement.ColumnString(1);
+		statement.Close();
 		result = Utils.FullAndPreferredName(first, null, last);
       }
       return result;
