@@ -314,7 +314,7 @@ namespace Lanvoza.Core
             // but not ",12,". An assignment appears once per listed student. The "~ID" suffix
             // keeps two students with the same name in separate groups. like(X,Y) is SQLite's
             // function form of Y LIKE X.
-            return AssignmentsList("select h.ID, upper(s.LastName)||', '||s.FirstName||'~'||s.ID from tblStudent s join tblAssignment h on like('%,'||s.ID||',%',','||h.ForStudents||',')>0 where coalesce(IsDeleted, 0) = 0 order by s.LastName, s.FirstName, h.Due DESC", false);
+            return AssignmentsList("select h.ID, upper(s.LastName)||', '||s.FirstName||'~'||s.ID from tblStudent s join tblAssignment h on like('%,'||s.ID||',%',','||h.ForStudents||',')>0 where coalesce(IsDeleted, 0) = 0 order by s.LastName, s.FirstName, s.ID, h.Due DESC", false);
         }
         /// <summary>
         /// Groups consecutive rows with equal keys, so the query must return equal keys next to

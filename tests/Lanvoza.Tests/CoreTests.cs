@@ -95,8 +95,12 @@ namespace Lanvoza.Tests
                 TestDb.Import("{ObjectName:'Student',ACTION:'A',ID:102,FirstName:'Bea',LastName:'Cole'}");
                 string[] homework = { "h1',Due:'2025-03-10',ForStudents:'100", "h2',Due:'2025-03-11',ForStudents:'102", "h3',Due:'2025-03-12',ForStudents:'100" };
                 foreach (string h in homework)
+                {
                     TestDb.Import("{ObjectName:'Homework',ACTION:'A',ClassID:10,ID:'" + h + "'}");
+                    TestDb.Import("{ObjectName:'Assignment',ACTION:'A',ClassID:10,ID:'" + h + "'}");
+                }
                 Assert.Equal(new[] { "h3 h1", "h2" }, Homework.StudentHomework().Select(g => string.Join(" ", g.Items.Select(i => i.ID))));
+                Assert.Equal(new[] { "h3 h1", "h2" }, Assignment.StudentAssignments().Select(g => string.Join(" ", g.Items.Select(i => i.ID))));
             }
         }
 
