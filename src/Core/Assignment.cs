@@ -204,8 +204,10 @@ namespace Lanvoza.Core
 				{
 					throw new Exception(e.Message);
 				}
-
-                aStatement.Close();
+				finally
+				{
+					aStatement.Close();
+				}
 				//
 				IsNew = false;
 				//

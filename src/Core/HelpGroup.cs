@@ -103,9 +103,8 @@ namespace Lanvoza.Core
 				_stmt.AddParameterWithBool(IsTopGroup);
 				if (!IsNew) { _stmt.AddParameterWithInt(this.ID); }
 
-				_stmt.ExecuteNonQuery();
-
-				_stmt.Close();
+				try { _stmt.ExecuteNonQuery(); }
+				finally { _stmt.Close(); }
 
 				IsNew = false;
 			}

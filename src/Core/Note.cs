@@ -276,8 +276,10 @@ namespace Lanvoza.Core
                 {
                     throw new Exception(ex.Message);
                 }
-
-                cmd.Close();
+                finally
+                {
+                    cmd.Close();
+                }
 
                 IsNew = false;
             }
