@@ -78,6 +78,17 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void ANoteGoesToTheStudentOfClassesNotToTheOnePickedInBehaviour()
+        {
+            Click(Find<miList>(_screen, "lvu0").Cell(0, 1));
+            Find<CheckBox>(_screen, "chk2").Checked = true;
+            Click(Find<miList>(_screen, "lvu2").Cell(0, 0));
+            Find<CheckBox>(_screen, "chk0").Checked = true;
+            Answer(() => Press(_screen, "btnCommentAdd"), Type("txt", "Late"));
+            Assert.Equal("Late", StudentNotes.ListOfCommentsForStudent(101).Single().Note);
+        }
+
+        [Fact]
         public void ARollMarkedSavesOneAttendeeRowPerStudentWithItsTick()
         {
             typeof(fragStudents).GetField("_rollDate", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(_students, Monday);

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -38,6 +39,7 @@ namespace Lanvoza.Tests
                     Application.DoEvents();
 
                     // The title first, then the recipients: Done must follow the pick.
+                    int classLists = 0;
                     Answer(() => Press(main, "btnMessage"),
                         f =>
                         {
@@ -51,13 +53,30 @@ namespace Lanvoza.Tests
                             Click(Find<miList>(picker, "lvuStudents").Cell(0, 0));
                             CloseWith()(picker);
                         },
+                        Open("datRecipient"),
+                        // opened again on the class picked: its class is listed once
+                        picker =>
+                        {
+                            classLists = Find<miList>(picker, "lvuClasses").DataSets.Count;
+                            CloseWith()(picker);
+                        },
                         CloseWith());
 
                     Note note = (Note)Note.AllDataForUpload().Single();
+                    Assert.Equal(1, classLists);
                     Assert.Equal("Trip on Friday", note.Title);
                     Assert.Equal(11, note.ClassID);
                     Assert.Equal(new[] { "1", "2" }, note.ForStudents.Split(',').OrderBy(id => id));
                     main.Close();
+                }
+
+                // a reply starts parent-only, as its toggle shows
+                var reply = new Note();
+                reply.LoadNew();
+                using (var frm = new frmMessageToOthers(new List<Control>()) { Note = reply, IsReply = true })
+                {
+                    frm.Show();
+                    Assert.True(reply.IsParentOnly);
                 }
             }
         }

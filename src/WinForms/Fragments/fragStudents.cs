@@ -64,6 +64,10 @@ namespace Lanvoza.WinForms.Fragments
 		private bool _isMarking;
 		private Student _student;
 		/// <summary>
+		/// This is the student picked in lvu2 (Behaviour), kept apart from the one of Classes.
+		/// </summary>
+		private Student _behaviourStudent;
+		/// <summary>
 		/// This is the row of the selected behaviour cell in lvuBehaviour, or -1 when none is
 		/// selected.
 		/// </summary>
@@ -166,9 +170,10 @@ namespace Lanvoza.WinForms.Fragments
 				_listWholeSchool = Behaviour.ListWholeSchool ();
 				LoadBehaviourFilterList ();
 				}
-			if (_student == null)
+			Student student = (_activeSection == (int)StudentsSection.Behaviour) ? _behaviourStudent : _student;
+			if (student == null)
 				return;
-			_student.LoadData (_student.ID);
+			student.LoadData (student.ID);
 			if (_activeSection == (int)StudentsSection.Behaviour)
 				PopulateBehaviours ();
 			else
@@ -546,17 +551,17 @@ namespace Lanvoza.WinForms.Fragments
 
 		void PopulateBehaviours ()
 			{
-			lblBehaviourTitle.Text = string.Format (Localized.Item ("TextPanelVC.JournalNotes"), Localized.Item ("StudentsVC.Behaviour"), _student.FullAndPreferredName);
+			lblBehaviourTitle.Text = string.Format (Localized.Item ("TextPanelVC.JournalNotes"), Localized.Item ("StudentsVC.Behaviour"), _behaviourStudent.FullAndPreferredName);
 			lvuBehaviour.WipeAll ();
 			// The rows are being rebuilt, so the remembered selection is reset. The delete button
 			// stays disabled until a row is clicked again.
 			_lastBehaviourRow = -1;
 			// The behaviour list is fetched only when the student is flagged as having awards.
 			// Otherwise the list control is hidden rather than filled.
-			if (_student.HasAwards)
+			if (_behaviourStudent.HasAwards)
 				{
 				cellBehaviour cell;
-				List<Behaviour> list = Behaviour.BehaviourListForStudent (_student.ID);
+				List<Behaviour> list = Behaviour.BehaviourListForStudent (_behaviourStudent.ID);
 				lvuBehaviour.DataSets.Add (list);
 				foreach (Behaviour b in list)
 					{
@@ -1005,7 +1010,7 @@ namespace Lanvoza.WinForms.Fragments
 			// section and row index into the groups of whichever filter list is currently loaded
 			// in lvu2.
 			List<Student> list = lvu2.UnpackStudents (section);
-			_student = list [row];
+			_behaviourStudent = list [row];
 			PopulateBehaviours ();
 			}
 
@@ -1086,12 +1091,12 @@ namespace Lanvoza.WinForms.Fragments
 		private void btnBehaviourAdd_Click (object sender, EventArgs e)
 			{
 			// There is nothing to add an award to until a student is picked in lvu2.
-			if (_student == null)
+			if (_behaviourStudent == null)
 				return;
 			frmBehaviourEdit frm = new frmBehaviourEdit ();
 			Behaviour b = new Behaviour ();
 			// The second argument is whether the Roll marking section button is currently checked.
-			b.LoadNew (_student.ID, chk1.Checked);
+			b.LoadNew (_behaviourStudent.ID, chk1.Checked);
 			frm.Behaviour = b;
 			frm.Bounds = SystemSettings.Bounds (frm, Common.MainForm);
 			frm.ShowDialog ();
@@ -1099,7 +1104,7 @@ namespace Lanvoza.WinForms.Fragments
 				{
 				b.SaveData ();
 				// The flag is set locally so that PopulateBehaviours lists the new award.
-				_student.HasAwards = true;
+				_behaviourStudent.HasAwards = true;
 				PopulateBehaviours ();
 				Common.MainForm.PerformSyncData (false);
 				}

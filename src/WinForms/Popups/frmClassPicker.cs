@@ -218,6 +218,7 @@ namespace Lanvoza.WinForms.Popups
         private void LoadClassList()
         {
             _classList = Class.AllSubjects();
+            lvuClasses.WipeAll();
 
             if (IncludingMyself)
             {

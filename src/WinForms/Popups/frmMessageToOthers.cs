@@ -124,11 +124,12 @@ namespace Lanvoza.WinForms.Popups
             // body
             txtBody.Text = Localized.ToCrLf(Note.Body);
 
-            // Replies start with the toggle checked. The CheckedChanged handler returns early
-            // here, so Note.IsParentOnly keeps the note's own value.
+            // Replies start with the toggle checked, and the note with it. The CheckedChanged
+            // handler returns early here, so Note.IsParentOnly is set as well.
             if (IsReply)
             {
                 MiControls.SetCheckbuttonState(chk, true);
+                Note.IsParentOnly = true;
             }
 
             IsLoading = false;
