@@ -47,7 +47,7 @@ namespace Lanvoza.WinForms
             return form.Bounds;
         }
 
-        public static void SaveBounds(Form form)
+        public static void SaveBounds(Form form, bool positionOnly = false)
         {
             // A minimised or maximised window keeps the bounds it had before.
             if (form.WindowState != FormWindowState.Normal)
@@ -56,7 +56,8 @@ namespace Lanvoza.WinForms
             Load();
 
             _settings[Key(form, "Location")] = form.Location;
-            _settings[Key(form, "Size")] = new Point(form.Width, form.Height);
+            if (!positionOnly)
+                _settings[Key(form, "Size")] = new Point(form.Width, form.Height);
 
             var lines = new List<string>(_settings.Count);
             foreach (KeyValuePair<string, Point> item in _settings)

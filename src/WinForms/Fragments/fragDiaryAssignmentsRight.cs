@@ -128,6 +128,7 @@ namespace Lanvoza.WinForms.Fragments {
                 }
             }
             Common.MainForm.SyncingActive = true;
+            frm.Dispose();
         }
 
         private void btnTrash_Click(object sender, EventArgs e) {
@@ -140,6 +141,7 @@ namespace Lanvoza.WinForms.Fragments {
             if (frm.DialogResult == DialogResult.OK) {
                 TaskDeleted();
             }
+            frm.Dispose();
         }
 
         private void btnAdd_Click(object sender, EventArgs e) {
@@ -159,6 +161,7 @@ namespace Lanvoza.WinForms.Fragments {
             };
             frm.Bounds = SystemSettings.Bounds(frm, Common.MainForm);
             frm.ShowDialog();
+            frm.Dispose();
         }
 
         #region Windows Form Designer generated code

@@ -170,7 +170,7 @@ namespace Lanvoza.WinForms.Fragments {
             p.Location = PopupPoint(btnYear, new Point(btnDayOfMonth.Width + 20, -160));
             p.Items = days;
             p.MaxItems = 14;
-            p.SelectedItem = days[8];
+            p.SelectedItem = days[MessageBoard.CurrentDate.Day - 1];
             p.TextAlign = ContentAlignment.MiddleCenter;
             p.Caption = Localized.Item("DiaryVC.tabDay");
 

@@ -109,6 +109,7 @@ namespace Lanvoza.WinForms.Fragments
             btnEdit.Visible = false;
             btnAdd.Enabled = (MessageBoard.CurrentDate >= DateTime.Today);
             btnHomework.Visible = false;
+            lblGenerated.Visible = false;
 
             ShowTrashCan(false);
         }
@@ -146,6 +147,7 @@ namespace Lanvoza.WinForms.Fragments
                     PopulateControls();
             }
             Common.MainForm.SyncingActive = true;
+            popup.Dispose();
         }
 
         private void btnEdit_Click(object sender, EventArgs e)
@@ -174,6 +176,7 @@ namespace Lanvoza.WinForms.Fragments
             popup.ShowDialog();
             if (popup.DialogResult == DialogResult.OK)
                 LessonPlanDeleted();
+            popup.Dispose();
         }
 
         private void btnHomework_Click(object sender, EventArgs e)
@@ -198,6 +201,7 @@ namespace Lanvoza.WinForms.Fragments
                 _lessonPlan.HomeworkHasBeenGenerated();
                 LessonPlanUpdated(_lessonPlan.ID);
             }
+            popup.Dispose();
         }
 
         protected override void Dispose(bool disposing)

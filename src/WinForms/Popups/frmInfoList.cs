@@ -273,7 +273,7 @@ namespace Lanvoza.WinForms.Popups
                 DialogResult = System.Windows.Forms.DialogResult.OK;
                 this.Close();
             }
-            else
+            else if (tvu.HitTest(e.Location).Location != TreeViewHitTestLocations.PlusMinus)   // the tree toggles its own sign
             {
                 if (e.Node.IsExpanded)
                 {

@@ -197,6 +197,7 @@ namespace Lanvoza.WinForms.Popups
                 datRecipient.IsValid = Note.IsValid(DataItem.Note_Recipient);
                 EnableDoneButton();
             }
+            frm.Dispose();
         }
 
         /// <summary>

@@ -85,7 +85,7 @@ namespace Lanvoza.WinForms.Popups
         {
             if (_savePositionOnly)
             {
-                SystemSettings.SaveBounds(this);
+                SystemSettings.SaveBounds(this, true);
             }
             else
             {
