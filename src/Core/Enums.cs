@@ -1,4 +1,4 @@
-using system = System;
+using System;
 
 namespace Lanvoza.Core
 {
@@ -184,7 +184,7 @@ namespace Lanvoza.Core
     }
     // Target flags for the User32.dll function "SetWindowPos"
     // http://pinvoke.net/default.aspx/user32/SetWindowPos.html...
-    [system.Flags]
+    [Flags]
     public enum SetWindowPosFlags : uint
     {
         SWP_ASYNCWINDOWPOS = 0x4000,
@@ -210,7 +210,7 @@ namespace Lanvoza.Core
     {
         Classes, RollMarking, Behaviour
     }
-    [system.Flags]
+    [Flags]
     public enum SyncFlags
     {
         None = 0,

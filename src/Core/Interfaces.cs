@@ -1,10 +1,8 @@
-using p4 = Lanvoza.Core;
 using Newtonsoft.Json.Linq;
-using sqlite = System.Data.SQLite;
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Threading.Tasks;
-using so = System.IO;
 
 namespace Lanvoza.Core
 {
@@ -92,7 +90,7 @@ namespace Lanvoza.Core
         /// <summary>
         /// Returns a Task; the file is only complete once it has been awaited.
         /// </summary>
-        Task SaveStreamToDisk( string filePath,so.Stream stream );
+        Task SaveStreamToDisk( string filePath,Stream stream );
         string ToPath( string path );
         string DirectoryDelimiter();
         string EOL();
@@ -130,7 +128,7 @@ namespace Lanvoza.Core
         /// <summary>
         /// A flags value, so one importer may report several areas at once, combined with |.
         /// </summary>
-        p4.SyncFlags ImpactedFlags { get; }
+        SyncFlags ImpactedFlags { get; }
 
         void Import( JObject row );
     }
