@@ -725,14 +725,14 @@ namespace Lanvoza.Core
             // Applies one server row. "D" deletes the local row and returns before any other field
             // is read. "A" inserts, and any other action updates.
             string action = sanitizeString(row, "ACTION");
-            string actID = sanitizeString(row, "ID");
+            string id = sanitizeString(row, "ID");
             if (action == "D")
             {
-                dataManager.DeleteRecord(actID, "tblAppointment");
+                dataManager.DeleteRecord(id, "tblAppointment");
         return;
             }
             this.IsNew = (action == "A");
-            this.ID = actID;
+            this.ID = id;
             this.IsDeleted = sanitizeBool(row, "IsDeleted");
             this.ForDate = sanitizeDateTime(row, "ForDate");
             this.IsAllDay = sanitizeBool(row, "IsAllDay");

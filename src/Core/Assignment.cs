@@ -250,7 +250,7 @@ namespace Lanvoza.Core
         //
         public static List<TaskStats> DetailedStats(string forID)
         {
-            List<TaskStats> DueStats = new List<TaskStats>(20);
+            List<TaskStats> stats = new List<TaskStats>(20);
 
             IDataStatement aStatement;
 
@@ -277,13 +277,13 @@ namespace Lanvoza.Core
                     //
                     aTask = new TaskStats(forename, surname, preferred, started, completed);
 
-                    DueStats.Add(aTask);
+                    stats.Add(aTask);
                 }
 
                 aStatement.Close();
             }
 
-            return DueStats;
+            return stats;
         }
         //
         private string AssignmentStats()
@@ -333,7 +333,7 @@ namespace Lanvoza.Core
             GroupAssignments group = null;
 
             DateTime aDue = System.DateTime.MinValue;
-            string fKey = "";
+            string lastKey = "";
 
             IDataStatement aStatement = aManager.CreateStatement(SQL);
             if (aStatement != null)
@@ -355,10 +355,10 @@ namespace Lanvoza.Core
                         key = aStatement.ColumnString(1);
                     }
                  
-                    var aBehaviour = new Assignment();
-                    aBehaviour.LoadData(id);
+                    var anAssignment = new Assignment();
+                    anAssignment.LoadData(id);
                     //
-                    if (key != fKey)
+                    if (key != lastKey)
                     {
                         if (forDueKey)
                         {
@@ -370,9 +370,9 @@ namespace Lanvoza.Core
                         }
                         items.Add(group);
                     }
-                    group.Items.Add(aBehaviour);
+                    group.Items.Add(anAssignment);
                     //
-                    fKey = key;
+                    lastKey = key;
                 }
 
                 aStatement.Close();
@@ -450,10 +450,10 @@ namespace Lanvoza.Core
 				{
 					aID = aStatement.ColumnString(0);
 					//
-					var aHomework = new Assignment();
-					aHomework.LoadData(aID);
+					var anAssignment = new Assignment();
+					anAssignment.LoadData(aID);
 					//
-					items.Add(aHomework);
+					items.Add(anAssignment);
 				}
 
 				aStatement.Close();

@@ -414,10 +414,10 @@ namespace Lanvoza.Core
 				{
 					aID = aStatement.ColumnString(0);
 					//
-					var aHomework = new Behaviour();
-					aHomework.LoadData(aID);
+					var aBehaviour = new Behaviour();
+					aBehaviour.LoadData(aID);
 					//
-					items.Add(aHomework);
+					items.Add(aBehaviour);
 				}
 
 				aStatement.Close();
@@ -503,10 +503,10 @@ namespace Lanvoza.Core
 
 			IDataStatement aStatement;
 
-			int studentID; string firstLetter;
+			int studentID; string groupLabel;
 			string groupKey;
 			// A newline sentinel, so the first row opens a group.
-			string oldLetter = "\n"; ;
+			string lastGroupKey = "\n"; ;
 			//
 			int awards;
 			//
@@ -520,20 +520,20 @@ namespace Lanvoza.Core
 				while (aStatement.ReadRow())
 				{
 					studentID = aStatement.ColumnInt(0);
-					firstLetter = aStatement.ColumnString(1);
+					groupLabel = aStatement.ColumnString(1);
 					awards = aStatement.ColumnInt(2);
 					groupKey = aStatement.ColumnString(3);
 					var aStudent = new Student();
 					aStudent.LoadData(studentID);
 					aStudent.HasAwards = awards > 0;
 					//
-					if (groupKey != oldLetter)
+					if (groupKey != lastGroupKey)
 					{
 						// A new group starts whenever the key changes, so the query must keep
 						// equal keys adjacent.
-						group = new GroupStudents(firstLetter);
+						group = new GroupStudents(groupLabel);
 						items.Add(group);
-						oldLetter = groupKey;
+						lastGroupKey = groupKey;
 					}
 					group.Items.Add(aStudent);
 				}

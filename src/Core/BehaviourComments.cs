@@ -153,16 +153,16 @@ namespace Lanvoza.Core
             IDataManager dm = MessageBoard.DataManager;
             IDataStatement statement;
             BehaviourComments instance;
-            string s;
+            string id;
 
             string sql = string.Format("select ID from {0} where InSync != 1","tblBehaviourComments");
             statement = dm.CreateStatement(sql);
             if( statement != null ) {
                 statement.Open();
                 while( statement.ReadRow() ) {
-                    s = statement.ColumnString(0);
+                    id = statement.ColumnString(0);
                     instance = new BehaviourComments();
-                    instance.LoadData(s);
+                    instance.LoadData(id);
                     list.Add(instance);
                 }
                 statement.Close();

@@ -301,11 +301,11 @@ namespace Lanvoza.Core
         /// including 0, gets the default entry. Adding a colour means extending all three,
         /// ColorName and the range in HasDisplayColor.
         /// </summary>
-        public static string Color( int calendarID )
+        public static string Color( int displayColor )
         {
             string result;
 
-            switch( calendarID ) {
+            switch( displayColor ) {
                 case (1) :
                     result = "#FF174FDE";
                     break;
@@ -340,11 +340,11 @@ namespace Lanvoza.Core
             return result;
         }
 
-        public static string BackgroundColour( int calendarID )
+        public static string BackgroundColour( int displayColor )
         {
             string result;
 
-            switch( calendarID ) {
+            switch( displayColor ) {
                 case (1) :
                     result = "#40174FDE";
                     break;
@@ -379,11 +379,11 @@ namespace Lanvoza.Core
             return result;
         }
 
-        public static string TextColour( int calendarID )
+        public static string TextColour( int displayColor )
         {
             string result;
 
-            switch( calendarID ) {
+            switch( displayColor ) {
                 case (1) :
                     result = "#FF0F3187";
                     break;
@@ -422,13 +422,13 @@ namespace Lanvoza.Core
         /// Builds a localisation key, for example 4 gives "CalendarType.Color4". Anything outside 1
         /// to 9 uses "CalendarType.ColorX".
         /// </summary>
-        public static string ColorName( int calendarID )
+        public static string ColorName( int displayColor )
         {
             ILocalize localize = MessageBoard.Localized;
             string result;
 
-            if( calendarID >= 1 && calendarID <= 9 ) {
-                result = string.Format("CalendarType.Color{0}",calendarID);
+            if( displayColor >= 1 && displayColor <= 9 ) {
+                result = string.Format("CalendarType.Color{0}",displayColor);
             }
             else {
                 result = "CalendarType.ColorX";

@@ -195,7 +195,7 @@ namespace Lanvoza.Core
         public static List<ListItem> SubjectListForToday() {
             ListItem item;
             double periodNo;
-            int intPeriodNo, ms, classID, dayInCycle;
+            int intPeriodNo, startTime, classID, dayInCycle;
             string className;
             StringBuilder displayValue;
             IDataStatement statement;
@@ -222,7 +222,7 @@ namespace Lanvoza.Core
                         // gives "Maths (Period 2 - " + formatted time + ")". Values below 1 floor
                         // to 0 or less and show only the time.
                         periodNo = Math.Floor(statement.ColumnFloat(0));
-                        ms = statement.ColumnInt(1);
+                        startTime = statement.ColumnInt(1);
                         classID = statement.ColumnInt(2);
                         className = statement.ColumnString(3);
 
@@ -233,13 +233,13 @@ namespace Lanvoza.Core
                         if( periodNo > 0 ) {
                             displayValue.Append( string.Format("{0} {1} - ",localize.Item("Period"),intPeriodNo) );
                         }
-                        displayValue.Append(ms.formatTime(true));
+                        displayValue.Append(startTime.formatTime(true));
                         displayValue.Append(")");
 
                         item = new ListItem();
                         item.ID = classID;
                         item.Text = displayValue.ToString();
-                        item.Value = ms;
+                        item.Value = startTime;
 
                         list.Add(item);
                     }

@@ -153,14 +153,14 @@ namespace Lanvoza.Core
 				// URL is appended with no separator added, so it must be relative to the help
 				// folder. For example, HelpPath "C:\Help\" and URL "a\intro.pdf" give
 				// "C:\Help\a\intro.pdf".
-				string file1 = string.Format("{0}{1}", FileManager.HelpPath(), URL);
+				string localFilename = string.Format("{0}{1}", FileManager.HelpPath(), URL);
 				// A URL such as "..\x.pdf" resolves outside the help folder and is not queued. A
 				// file already present is not downloaded again.
-				if (isInsideFolder(FileManager.HelpPath(), file1) && !FileManager.FileExists(file1))
+				if (isInsideFolder(FileManager.HelpPath(), localFilename) && !FileManager.FileExists(localFilename))
 				{
 					// The source uses the same relative URL under the school's help path.
-					string file2 = string.Format("{0}{1}", MessageBoard.School.HelpPath ,URL);
-					FileTransferItem.AddNew(FileTransferItem.Download, file2, file1, SyncFlags.Help);
+					string serverFilename = string.Format("{0}{1}", MessageBoard.School.HelpPath ,URL);
+					FileTransferItem.AddNew(FileTransferItem.Download, serverFilename, localFilename, SyncFlags.Help);
 				}
 			}
     }

@@ -263,7 +263,7 @@ namespace Lanvoza.Core
       IDataManager dm = MessageBoard.DataManager;
       IDataStatement statement;
 
-      string rollID;
+      string attendeeID;
       RollAttendee item;
       // Attendees whose InSync value is not 1 are exported, whatever state their roll is in.
       string sql = string.Format("select ID from tblRollAttendee where InSync != 1");
@@ -273,9 +273,9 @@ namespace Lanvoza.Core
         statement.Open();
         while (statement.ReadRow() == true)
         {
-          rollID = statement.ColumnString(0);
+          attendeeID = statement.ColumnString(0);
           item = new RollAttendee();
-          item.LoadData(rollID);
+          item.LoadData(attendeeID);
           items.Add(item);
         }
         statement.Close();

@@ -30,13 +30,13 @@ namespace Lanvoza.Core
             // Checked before the database is opened, since opening may create the file, and the
             // check would then always see a file. True leads to the upgrade path on an existing
             // file; false leads to building every table from scratch.
-            bool newDb = fm.FileExists(dbFilename);
+            bool dbExists = fm.FileExists(dbFilename);
 
             // The file test above has already been taken, so opening here cannot change which
             // branch runs below.
             db.OpenDatabase(dbFilename);
 
-            if (newDb)
+            if (dbExists)
             {
                 CheckDatabaseVersion(db);
             }

@@ -489,11 +489,11 @@ namespace Lanvoza.Core
             // Needs at least four comma-separated parts or indexing throws. The first two parts
             // parse as integers, so "1.5" there becomes 0.
             string[] parts = str.Split(',');
-            float px = ToInt(parts[0]);
-            float py = ToInt(parts[1]);
-            float qw = ToFloat(parts[2]);
-            float qh = ToFloat(parts[3]);
-            return new Frame(px, py, qw, qh);
+            float x = ToInt(parts[0]);
+            float y = ToInt(parts[1]);
+            float width = ToFloat(parts[2]);
+            float height = ToFloat(parts[3]);
+            return new Frame(x, y, width, height);
         }
 
         public static string PasteboardMessage(int bytes)
