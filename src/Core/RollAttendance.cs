@@ -375,7 +375,7 @@ namespace Lanvoza.Core
         /// the class, Text its name. A class whose roll is marked for that day has IsSelected set and
         /// the roll's ID in Key.
         /// </summary>
-        public static List<ListItem> ListOfClassses(DateTime forDate)
+        public static List<ListItem> ListOfClasses(DateTime forDate)
         {
             List<ListItem> rows = new List<ListItem>(10);
             IDataStatement statement = MessageBoard.DataManager.CreateStatement(

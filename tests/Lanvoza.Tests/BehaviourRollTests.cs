@@ -109,7 +109,7 @@ namespace Lanvoza.Tests
             Press(_screen, "btnRollDone");
 
             var roll = new RollAttendance();
-            roll.LoadData(RollAttendance.ListOfClassses(Monday).Single().Key);
+            roll.LoadData(RollAttendance.ListOfClasses(Monday).Single().Key);
             Assert.Equal(10, roll.ClassID);
             Assert.Equal(new[] { "100 Present", "101 Absent" }, roll.Attendees.Select(a => a.StudentID + " " + a.Status));
             Assert.True(Find<Button>(_screen, "btnRollAmend").Visible);

@@ -748,7 +748,7 @@ namespace Lanvoza.WinForms.Fragments
 				case StudentsSection.RollMarking:
 					if (_listRollMarking == null)
 						{
-						_listRollMarking = RollAttendance.ListOfClassses (_rollDate);
+						_listRollMarking = RollAttendance.ListOfClasses (_rollDate);
 						LoadRollMarkingList ();
 						}
 					break;
