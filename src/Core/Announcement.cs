@@ -315,7 +315,6 @@ namespace Lanvoza.Core
         {
             IDataManager dataManager = MessageBoard.DataManager;
             StringBuilder sb = new StringBuilder(100);
-            int count;
 
             // Unread rows store ReadAt as the minimum date value. FromSchool excludes parent-only
             // rows, and any other list value counts all undeleted unread rows.
@@ -328,8 +327,7 @@ namespace Lanvoza.Core
                     break;
             }
             
-            count = dataManager.ExecuteValue(sb.ToString());
-            return count;
+            return dataManager.ExecuteValue(sb.ToString());
         }
         #endregion
 

@@ -929,7 +929,7 @@ namespace Lanvoza.Core
             // This count ignores the calendar selection and filter that AppointmentsList applies.
             string sql = "select count(a.ID) from tblAppointment a join tblCalendarType ct on a.CalendarTypeID = ct.ID where a.IsDeleted = 0 and (ForDate between ? and ?)";
             dm = MessageBoard.DataManager;
-            stmt = dm.CreateStatement(sql.ToString());
+            stmt = dm.CreateStatement(sql);
             stmt.AddParameterWithDate(fromDate);
             stmt.AddParameterWithDate(toDate);
             stmt.Open();

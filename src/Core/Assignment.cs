@@ -288,15 +288,12 @@ namespace Lanvoza.Core
         //
         private string AssignmentStats()
         {
-            string output = "";
-
-            return output;
+            return "";
         }
         //
         private List<object> DetailedStats()
         {
-            List<object> Stats = new List<object>(10);
-            return Stats;
+            return new List<object>(10);
         }
         //
         public static List<GroupAssignments> ClassAssignments()

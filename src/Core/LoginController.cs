@@ -61,8 +61,7 @@ namespace Lanvoza.Core
             get
             {
                 // All three fields must pass HasContent before a login can be attempted.
-                bool value = SchoolIdentifier.HasContent() && UserKey.HasContent() && Password.HasContent();
-                return value;
+                return SchoolIdentifier.HasContent() && UserKey.HasContent() && Password.HasContent();
             }
         }
 

@@ -412,9 +412,8 @@ namespace Lanvoza.Core
         public static int BadgeCount()
         {
             IDataManager dataManager = MessageBoard.DataManager;
-            var count = dataManager.ExecuteValue("select count(*) from tblNote " +
+            return dataManager.ExecuteValue("select count(*) from tblNote " +
                         "where ForStudents is null and ReadAt = '0001-01-01 00:00:00' and IsDeleted = 0");
-            return count;
         }
 
         public List<string> DetailsOfStudents()

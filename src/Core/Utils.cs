@@ -41,12 +41,8 @@ namespace Lanvoza.Core
         /// </summary>
         public static string NewID()
         {
-            string value;
-
             int myID = MessageBoard.CurrentUser.UserID;
-            value = string.Format("{0}-{1}.{2}", myID.ToString("000000"), DateTime.Now.formatDateTimeDigits(), SequenceCounter().ToString("000"));
-
-            return value;
+            return string.Format("{0}-{1}.{2}", myID.ToString("000000"), DateTime.Now.formatDateTimeDigits(), SequenceCounter().ToString("000"));
         }
 
         public static string FullAndPreferredName(string firstName, string preferredName, string lastName)
@@ -454,7 +450,7 @@ namespace Lanvoza.Core
                 }
                 else
                 {
-                    bool result = Boolean.TryParse(obj.ToString(), out value);
+                    Boolean.TryParse(obj.ToString(), out value);
                 }
             }
             return value;
@@ -478,9 +474,6 @@ namespace Lanvoza.Core
 
         public static Position ToPosition(string str)
         {
-            string[] parts = str.Split(',');
-            float x = ToFloat(parts[0]);
-            float y = ToFloat(parts[1]);
             return new Position(str);
         }
 
@@ -541,9 +534,7 @@ namespace Lanvoza.Core
         {
             // Only flat objects with scalar values convert. A nested object or array throws, and
             // the JSON literal null returns null.
-            Dictionary<string, string> dictionary = JsonConvert.DeserializeObject<Dictionary<string, string>>(json);
-
-            return dictionary;
+            return JsonConvert.DeserializeObject<Dictionary<string, string>>(json);
         }
     }
 }
