@@ -208,7 +208,7 @@ namespace Lanvoza.Core
             IDataStatement statement;
             StringBuilder sb = new StringBuilder(367);
 
-            if (InSync != default(SyncState))
+            if (InSync != SyncState.New)
             {
                 InSync = syncState;
             }

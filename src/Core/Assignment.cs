@@ -16,7 +16,7 @@ namespace Lanvoza.Core
 	public class Assignment : _Task, IExportData
 	{
 		//
-		// IExportData
+		// IImportData
 		//
 		public override SyncFlags ImpactedFlags { get { return SyncFlags.Assignments; } }
 		//
@@ -378,7 +378,7 @@ namespace Lanvoza.Core
         }
         //
 		//
-		// IExportData
+		// IImportData
 		//
 		public override void Import(JObject row)
         {

@@ -74,7 +74,7 @@ namespace Lanvoza.Core
 		//
 		public string StudentName { get { return _studentName; } }
 		//
-		// IExportData
+		// IImportData
 		//
 		public override SyncFlags ImpactedFlags { get { return SyncFlags.Students; } }
 
@@ -322,7 +322,7 @@ namespace Lanvoza.Core
 			return dirty;
 		}
 		//
-		// IExportData
+		// IImportData
 		//
 		public override void Import(JObject row)
         {

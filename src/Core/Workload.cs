@@ -88,7 +88,7 @@ namespace Lanvoza.Core
 		public string CreatorName { get { return _creatorName; } }
 		public string SubjectName { get { return _subjectName; } }
 		//
-		// IExportData
+		// IImportData
 		//
 		public override SyncFlags ImpactedFlags { get { return SyncFlags.Students; } }
 		//
@@ -204,7 +204,7 @@ namespace Lanvoza.Core
 			}
 		}
 		//
-		// IExportData
+		// IImportData
 		//
 		public override void Import(JObject row)
 		{
