@@ -1,13 +1,4 @@
-using system = System;
-using app = Lanvoza.Core;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
-using ot = System.Collections.Generic.Dictionary<string,string>;
-using p4 = Lanvoza.WinForms.Properties;
-using sd = System.Data.SQLite;
-using sf = System.Drawing;
-using so = System.IO;
-using sw = System.Windows.Forms;
+using System;
 
 namespace Lanvoza.WinForms.Controls
 {
@@ -16,6 +7,6 @@ namespace Lanvoza.WinForms.Controls
     /// Matches the System.EventHandler signature, so any EventHandler-shaped method can be
     /// attached.
     /// </summary>
-    public delegate void MiTextChangedDelegate(object sender, system.EventArgs e);
+    public delegate void MiTextChangedDelegate(object sender, EventArgs e);
     #endregion delegates
 }
