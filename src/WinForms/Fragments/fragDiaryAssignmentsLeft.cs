@@ -57,7 +57,7 @@ namespace Lanvoza.WinForms.Fragments {
         #region UI
 
         private void LoadAssignments(string assignmentID = null) {
-            Assignment xyz = null;
+            Assignment selectedAssignment = null;
             int sectionSelect = -1;
             int rowSelect = -1;
 
@@ -83,7 +83,7 @@ namespace Lanvoza.WinForms.Fragments {
                         if (a.ID == assignmentID) {
                             sectionSelect = section;
                             rowSelect = item.Row;
-                            xyz = a;
+                            selectedAssignment = a;
                         }
                 }
             }
@@ -98,9 +98,9 @@ namespace Lanvoza.WinForms.Fragments {
                 lvu.EnsureVisible();
 
             // Announced once the list is drawn, and kept for a later delete.
-            if (xyz != null) {
-                _assignment = xyz;
-                AssignmentChanged(xyz);
+            if (selectedAssignment != null) {
+                _assignment = selectedAssignment;
+                AssignmentChanged(selectedAssignment);
             }
         }
 

@@ -94,7 +94,7 @@ namespace Lanvoza.WinForms.Fragments {
         private List<LessonPlan> _list;
 
         private void LoadPlans(string planID = null) {
-            LessonPlan xyz = null;
+            LessonPlan selectedPlan = null;
 
             _list = LessonPlan.ListOfLessonPlans(MessageBoard.CurrentDate);
 
@@ -119,7 +119,7 @@ namespace Lanvoza.WinForms.Fragments {
                 if (planID != null)
                     if (p.ID == planID) {
                         rowSelect = item.Row;
-                        xyz = p;
+                        selectedPlan = p;
                         _plan = p;
                     }
             }
@@ -135,8 +135,8 @@ namespace Lanvoza.WinForms.Fragments {
 
             // the drawing is sorted out, so we are ready to inform the caller to look at the chosen lessonplan
 
-            if (xyz != null)
-                LessonPlanChanged(xyz);
+            if (selectedPlan != null)
+                LessonPlanChanged(selectedPlan);
         }
 
         private void btnToday_Click(object sender, EventArgs e) {
@@ -196,14 +196,14 @@ namespace Lanvoza.WinForms.Fragments {
             var months = new List<ListItem>(12);
             // The fixed year only supplies month names; IDs are 1-based months while pos is the
             // 0-based index.
-            var wr = new DateTime(2000, 1, 1);
+            var firstOfMonth = new DateTime(2000, 1, 1);
 
             for (int i = 1; i <= 12; i++) {
                 var li = new ListItem();
                 li.ID = i;
-                li.Text = wr.ToString("MMMM");
+                li.Text = firstOfMonth.ToString("MMMM");
                 months.Add(li);
-                wr = wr.AddMonths(1);
+                firstOfMonth = firstOfMonth.AddMonths(1);
 
             }
 

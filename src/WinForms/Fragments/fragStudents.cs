@@ -902,8 +902,8 @@ namespace Lanvoza.WinForms.Fragments
 			frm.ShowDialog ();
 			if (frm.DialogResult == DialogResult.OK)
 				{
-				string when = "";
-				string what = "";
+				string caption = "";
+				string message = "";
 				int width = 500;
 				switch (frm.ExportMode)
 					{
@@ -915,24 +915,24 @@ namespace Lanvoza.WinForms.Fragments
 							MessageBoard.CurrentTeacher.EmailAddress, 
 							MessageBoard.CurrentTeacher.FullName
 							);
-						when = Localized.Item("StudentsVC.eMail");
+						caption = Localized.Item("StudentsVC.eMail");
 						// The e-mail confirmation shows the export subject followed by the sent
 						// text.
-						what = String.Format("{0} {1}", Localized.Item("export.subject"), Localized.Item("export.sent"));
+						message = String.Format("{0} {1}", Localized.Item("export.subject"), Localized.Item("export.sent"));
 						break;
 					case ExportCommentsMode.PastBuffer:
 						Clipboard.SetText (frm.Comments);
-						when = Localized.Item("export.pasteboard");
+						caption = Localized.Item("export.pasteboard");
 						// The clipboard message is built from the length of the exported text, and
 						// its box is narrower: 440 pixels instead of 500.
-						what = Utils.PasteboardMessage (frm.Comments.Length);
+						message = Utils.PasteboardMessage (frm.Comments.Length);
 						width = 440;
 						break;
 					}
 				frmMessageBox fm = new frmMessageBox ();
 				// The message box is 120 pixels high. Its width depends on the export mode chosen
 				// above.
-				fm.Show (what, when, new Size (width, 120));
+				fm.Show (message, caption, new Size (width, 120));
 				}
 			}
 		// ============================

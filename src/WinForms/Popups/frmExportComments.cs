@@ -339,9 +339,9 @@ namespace Lanvoza.WinForms.Popups
                 return;
             }
             cellClass cell = (cellClass)lvu.Cell(0, row);
-            bool block = cell.IsChosen;
-            block = !block;
-            cell.IsChosen = block;
+            bool chosen = cell.IsChosen;
+            chosen = !chosen;
+            cell.IsChosen = chosen;
             // The click toggles IsChosen only; the row highlight is cleared.
             cell.IsSelected = false;
             EnableDoneButton();
@@ -373,19 +373,19 @@ namespace Lanvoza.WinForms.Popups
             cellClass cell;
             ListItem li;
             // The capacity is an upper bound: at most every student is chosen.
-            List<ListItem> comments = new List<ListItem>(_studentList.Count);
+            List<ListItem> chosenStudents = new List<ListItem>(_studentList.Count);
             for (int index = 0; index < _studentList.Count; index++)
             {
                 cell = (cellClass)lvu.Cell(0, index);
                 if (cell.IsChosen)
                 {
                     li = _studentList[index];
-                    comments.Add(li);
+                    chosenStudents.Add(li);
                 }
             }
             // This cast relies on the combo item order matching ExportCommentsMode values.
             ExportMode = (ExportCommentsMode)dropOutput.SelectedIndex;
-            Comments = StudentNotes.BuildComments(comments, ExportMode);
+            Comments = StudentNotes.BuildComments(chosenStudents, ExportMode);
             DialogResult = System.Windows.Forms.DialogResult.OK;
             this.Close();
         }
