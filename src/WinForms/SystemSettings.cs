@@ -41,9 +41,8 @@ namespace Lanvoza.WinForms
                 location = new Point(area.Left + (area.Width - size.X) / 2, area.Top + (area.Height - size.Y) / 2);
             }
 
-            var bounds = new Rectangle(location.X, location.Y, size.X, size.Y);
             form.StartPosition = FormStartPosition.Manual;
-            form.Bounds = bounds;
+            form.Bounds = new Rectangle(location.X, location.Y, size.X, size.Y);
             return form.Bounds;
         }
 

@@ -184,8 +184,7 @@ namespace Lanvoza.WinForms.Fragments {
 
                 // The day is clamped to the current month, so picking 31 in a 30-day month gives
                 // the 30th.
-                var newdate = new DateTime(MessageBoard.CurrentDate.Year, MessageBoard.CurrentDate.Month, day);
-                cal.SelectionStart = newdate;
+                cal.SelectionStart = new DateTime(MessageBoard.CurrentDate.Year, MessageBoard.CurrentDate.Month, day);
             }
 
             btnDummy.Focus();
@@ -227,8 +226,7 @@ namespace Lanvoza.WinForms.Fragments {
                 // A 31st moved to February becomes the 28th, or the 29th in a leap year.
                 if (day > daysInMonth) day = daysInMonth;
 
-                var newdate = new DateTime(year, month, day);
-                cal.SelectionStart = newdate;
+                cal.SelectionStart = new DateTime(year, month, day);
             }
 
             btnDummy.Focus();
@@ -270,8 +268,7 @@ namespace Lanvoza.WinForms.Fragments {
                 // Changing the year of 29 February to a non-leap year gives 28 February.
                 if (day > daysInMonth) day = daysInMonth;
 
-                var newdate = new DateTime(year, month, day);
-                cal.SelectionStart = newdate;
+                cal.SelectionStart = new DateTime(year, month, day);
             }
 
             btnDummy.Focus();

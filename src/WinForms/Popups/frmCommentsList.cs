@@ -70,8 +70,7 @@ namespace Lanvoza.WinForms.Popups
         private void item_clicked(int section, int row)
         {
             // Rows map straight to _list indexes because cells were added in list order.
-            StudentNotes item= _list[row];
-            CommentID        = item.ID;
+            CommentID        = _list[row].ID;
             DialogResult     = DialogResult.OK;
             Close();
         }

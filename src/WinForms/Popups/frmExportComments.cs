@@ -371,7 +371,6 @@ namespace Lanvoza.WinForms.Popups
         protected override void btnDone_Click(object sender, EventArgs e)
         {
             cellClass cell;
-            ListItem li;
             // The capacity is an upper bound: at most every student is chosen.
             List<ListItem> chosenStudents = new List<ListItem>(_studentList.Count);
             for (int index = 0; index < _studentList.Count; index++)
@@ -379,8 +378,7 @@ namespace Lanvoza.WinForms.Popups
                 cell = (cellClass)lvu.Cell(0, index);
                 if (cell.IsChosen)
                 {
-                    li = _studentList[index];
-                    chosenStudents.Add(li);
+                    chosenStudents.Add(_studentList[index]);
                 }
             }
             // This cast relies on the combo item order matching ExportCommentsMode values.
