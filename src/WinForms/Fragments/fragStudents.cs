@@ -377,8 +377,8 @@ namespace Lanvoza.WinForms.Fragments
 			// (indices 3 and 4), where it is the only labelled option. opt1 and opt2 can be
 			// checked only within Classes.
 			opt0.Checked = ((showIndex == 0) || (showIndex > 2));
-			opt1.Checked = ((_activeSection == 0) && (showIndex == 1));
-			opt2.Checked = ((_activeSection == 0) && (showIndex == 2));
+			opt1.Checked = ((_activeSection == (int)StudentsSection.Classes) && (showIndex == 1));
+			opt2.Checked = ((_activeSection == (int)StudentsSection.Classes) && (showIndex == 2));
 			_isSwitching = false;
 			// The five detail panels share one location and size, so visibility alone decides
 			// which one is seen. HideSection hides them again on the next section switch.

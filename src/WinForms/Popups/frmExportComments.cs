@@ -211,7 +211,7 @@ namespace Lanvoza.WinForms.Popups
                 // With no e-mail option the pasteboard is preselected, so the red prompt state is
                 // skipped. Setting SelectedIndex here fires dropOutput_SelectedIndexChanged before
                 // _studentList is loaded.
-                dropOutput.SelectedIndex = 1;
+                dropOutput.SelectedIndex = (int)ExportCommentsMode.PastBuffer;
             }
         }
 
